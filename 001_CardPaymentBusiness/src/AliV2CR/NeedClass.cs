@@ -1,9 +1,3 @@
-using Aop.Api;
-using Aop.Api.Request;
-using Aop.Api.Response;
-using AliV2CR.com.example.demo.util;
-using WxPayAPI;
-
 namespace AliV2CR
 {
 /// <summary>

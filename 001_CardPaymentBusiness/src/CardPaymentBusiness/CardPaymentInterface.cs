@@ -1,7 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using Exam;
-using Exam.DBInterface;
 using Newtonsoft.Json;
 
 

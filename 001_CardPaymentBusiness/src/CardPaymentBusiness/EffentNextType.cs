@@ -1,16 +1,6 @@
-using AliV2CR.com.example.demo;
-using AliV2CR.com.alipay;
-using WxPayAPI;
-using AliV2CR.com.alipay.business;
 using AliV2CR;
-using AliPrecreateDemo;
 using Newtonsoft.Json.Linq;
 using System.Security.Cryptography;
-using WxPayAPI.lib;
-using com.alipay.api;
-using com.alipay.api.domain;
-using com.alipay.api.request;
-using com.alipay.api.response;
 
 namespace CardPaymentBusiness
 {

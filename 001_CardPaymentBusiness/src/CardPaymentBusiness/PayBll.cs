@@ -1,21 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using AliV2CR.com.alipay;
-using WxPayAPI;
-using AliV2CR.com.alipay.business;
 using AliV2CR;
-using AliPrecreateDemo;
 using Newtonsoft.Json.Linq;
 using System.Security.Cryptography;
-using WxPayAPI.lib;
-using AliV2CR.com.example.demo;
-using com.alipay.api;
-using com.alipay.api.domain;
-using com.alipay.api.request;
-using com.alipay.api.response;
-using Exam.DBInterface;
-using Exam;
 namespace CardPaymentBusiness
 {
     public class PayBll
@@ -86,7 +74,7 @@ namespace CardPaymentBusiness
                         return 20;
                     }
                 }
-                SqlExcController sqlcont = null;
+                t_rm_vip_info sqlcont = null;
                 string saveFlowno = string.Empty;
                 string tradeno = string.Empty;
                 // The flow number ties the ledger row to this scale, sale date and sale number, so
