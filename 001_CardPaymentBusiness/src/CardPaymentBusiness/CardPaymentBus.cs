@@ -151,9 +151,8 @@ namespace CardPaymentBusiness
                 strOutput = "2";
                 iResult = 2;
             }
-            // A short input leaves CardID unset, so this check also fires and the final code is 4,
-            // not 2.
-            if (string.IsNullOrEmpty(inEntity.CardID))
+            // A short input keeps its code 2; only a complete input with an empty card gives 4.
+            if (iResult == 0 && string.IsNullOrEmpty(inEntity.CardID))
             {
                 strOutput = "4";
                 iResult = 4;
@@ -258,7 +257,7 @@ namespace CardPaymentBusiness
                 strOutput = "2";
                 iResult = 2;
             }
-            if (string.IsNullOrEmpty(inEntity.CardID))
+            if (iResult == 0 && string.IsNullOrEmpty(inEntity.CardID))
             {
                 strOutput = "4";
                 iResult = 4;
@@ -361,7 +360,7 @@ namespace CardPaymentBusiness
                 strOutput = "2";
                 iResult = 2;
             }
-            if (string.IsNullOrEmpty(inEntity.CardID))
+            if (iResult == 0 && string.IsNullOrEmpty(inEntity.CardID))
             {
                 strOutput = "4";
                 iResult = 4;
@@ -440,7 +439,7 @@ namespace CardPaymentBusiness
                 strOutput = "2";
                 iResult = 2;
             }
-            if (string.IsNullOrEmpty(inEntity.CardID))
+            if (iResult == 0 && string.IsNullOrEmpty(inEntity.CardID))
             {
                 strOutput = "4";
                 iResult = 4;

@@ -23,7 +23,7 @@ namespace CardPaymentBusiness
                 return 8;
             }
             // If CheckVipValid returns false, none of the checks or the debit below run and the
-            // method still returns 0; strMes carries whatever CheckVipValid wrote.
+            // method returns 9 with CheckVipValid's message in strMes.
             if (vipbll.CheckVipValid(vipinfo, ref strMes))
             {
                 if (!isrevers && vipinfo.pass.ToString() != apiIn.CardPassWord)
@@ -100,6 +100,10 @@ namespace CardPaymentBusiness
                     strMes = "储值卡更新信息出错！错误信息如下：" + e.Message;
                     return 21;
                 }
+            }
+            else
+            {
+                return 9;
             }
             return 0;
         }
@@ -244,6 +248,10 @@ namespace CardPaymentBusiness
                     strMes = "储值卡更新信息出错！错误信息如下：" + e.Message;
                     return 21;
                 }
+            }
+            else
+            {
+                return 9;
             }
             return 0;
         }
