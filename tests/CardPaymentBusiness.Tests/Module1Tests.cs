@@ -1,0 +1,236 @@
+using System;
+using System.Linq;
+using Xunit;
+
+namespace CardPaymentBusiness.Tests
+{
+    /// <summary>
+    /// Part 002: Module1's vectors of 4-byte slots, optional values and XML forwarders, run on this
+    /// machine's own architecture with the module's storage below 2 GB.
+    /// </summary>
+    public unsafe class Module1Tests
+    {
+        static int* NewVector()
+        {
+            int* v = (int*)Module1.@new(12);
+            v[0] = v[1] = v[2] = 0;
+            return v;
+        }
+
+        static delegate*<void*, void*, void> Append(int which)
+        {
+            switch (which)
+            {
+                case 0: return (delegate*<void*, void*, void>)(delegate*<std.di*, CMTObjectETText**, void>)&Module1.bbu;
+                case 1: return (delegate*<void*, void*, void>)(delegate*<std.dq*, CMTObjectFixedQuantity**, void>)&Module1.bdm;
+                case 2: return (delegate*<void*, void*, void>)(delegate*<std.dr*, sbyte**, void>)&Module1.bdn;
+                case 3: return (delegate*<void*, void*, void>)(delegate*<std.ds*, CMTObjectPluPrice**, void>)&Module1.bdq;
+                case 4: return (delegate*<void*, void*, void>)(delegate*<std.dt*, CMTObjectDescription**, void>)&Module1.bdr;
+                case 5: return (delegate*<void*, void*, void>)(delegate*<std.du*, CMTObjectPluDate**, void>)&Module1.bdu;
+                case 6: return (delegate*<void*, void*, void>)(delegate*<std.dv*, CMTObjectPluLabelFormatID**, void>)&Module1.bdv;
+                case 7: return (delegate*<void*, void*, void>)(delegate*<std.dw*, CMTObjectPluImage**, void>)&Module1.bdw;
+                case 8: return (delegate*<void*, void*, void>)(delegate*<std.dx*, CMTObjectPluTareID**, void>)&Module1.bdx;
+                default: return (delegate*<void*, void*, void>)(delegate*<std.dy*, int*, void>)&Module1.bdy;
+            }
+        }
+
+        [Theory]
+        [InlineData(0)] [InlineData(1)] [InlineData(2)] [InlineData(3)] [InlineData(4)]
+        [InlineData(5)] [InlineData(6)] [InlineData(7)] [InlineData(8)] [InlineData(9)]
+        public void Append_grows_on_demand_and_keeps_order(int which)
+        {
+            delegate*<void*, void*, void> append = Append(which);
+            int* v = NewVector();
+            int* value = (int*)Module1.@new(4);
+            for (int i = 0; i < 20; i++)
+            {
+                *value = 1000 + i;
+                append(v, value);
+            }
+            Assert.Equal(20, (v[1] - v[0]) / 4);
+            for (int i = 0; i < 20; i++)
+                Assert.Equal(1000 + i, ((int*)v[0])[i]);
+
+            // Full vector, appending its own element 3: growth moves the buffer, the value is reread by index.
+            while (v[1] != v[2])
+            {
+                *value = 7;
+                append(v, value);
+            }
+            int oldFirst = v[0];
+            append(v, (int*)v[0] + 3);
+            Assert.NotEqual(oldFirst, v[0]);
+            Assert.False(Module1.IsLive((void*)oldFirst));
+            Assert.Equal(1003, ((int*)v[1])[-1]);
+        }
+
+        [Fact]
+        public void Count_and_slot_address()
+        {
+            int* v = NewVector();
+            for (int i = 0; i < 5; i++)
+            {
+                int* value = (int*)Module1.@new(4);
+                *value = i * 11;
+                Module1.bdq((std.ds*)v, (CMTObjectPluPrice**)value);
+                Module1.bdu((std.du*)v, (CMTObjectPluDate**)value);
+            }
+            Assert.Equal(10u, Module1.bdo((std.ds*)v));
+            Assert.Equal(10u, Module1.bds((std.du*)v));
+            Assert.Equal(v[0] + 8, (int)Module1.bdp((std.ds*)v, 2));
+            Assert.Equal(11, *(int*)Module1.bdt((std.du*)v, 2));
+        }
+
+        static delegate*<void*, void> Walk(int which)
+        {
+            switch (which)
+            {
+                case 0: return (delegate*<void*, void>)(delegate*<std.di*, void>)&Module1.bby;
+                case 1: return (delegate*<void*, void>)(delegate*<std.dq*, void>)&Module1.bfa;
+                case 2: return (delegate*<void*, void>)(delegate*<std.ds*, void>)&Module1.bfb;
+                case 3: return (delegate*<void*, void>)(delegate*<std.dt*, void>)&Module1.bfc;
+                case 4: return (delegate*<void*, void>)(delegate*<std.du*, void>)&Module1.bfd;
+                case 5: return (delegate*<void*, void>)(delegate*<std.dv*, void>)&Module1.bfe;
+                default: return (delegate*<void*, void>)(delegate*<std.dw*, void>)&Module1.bff;
+            }
+        }
+
+        [Theory]
+        [InlineData(0)] [InlineData(1)] [InlineData(2)] [InlineData(3)] [InlineData(4)] [InlineData(5)] [InlineData(6)]
+        public void Destroy_walk_frees_each_element_then_empties_the_vector(int which)
+        {
+            int* v = NewVector();
+            int[] elements = new int[6];
+            for (int i = 0; i < elements.Length; i++)
+            {
+                int* slotValue = (int*)Module1.@new(4);
+                *slotValue = elements[i] = (int)Module1.@new(16);
+                Module1.bdy((std.dy*)v, slotValue);
+            }
+            int storage = v[0];
+            Walk(which)(v);
+            foreach (int element in elements)
+                Assert.False(Module1.IsLive((void*)element));
+            Assert.False(Module1.IsLive((void*)storage));
+            Assert.Equal(new[] { 0, 0, 0 }, new[] { v[0], v[1], v[2] });
+
+            // An empty vector with storage and a null vector are left alone.
+            int* empty = NewVector();
+            Module1.beh((std.dy*)empty, 4);
+            int[] before = { empty[0], empty[1], empty[2] };
+            Walk(which)(empty);
+            Assert.Equal(before, new[] { empty[0], empty[1], empty[2] });
+            Assert.True(Module1.IsLive((void*)empty[0]));
+            Walk(which)(null);
+        }
+
+        static delegate*<void*, void*, void*, void*, void*> Copy(int which)
+        {
+            switch (which)
+            {
+                case 0: return (delegate*<void*, void*, void*, void*, void*>)(delegate*<std.di*, CMTObjectETText**, CMTObjectETText**, CMTObjectETText**, CMTObjectETText**>)&Module1.bbz;
+                case 1: return (delegate*<void*, void*, void*, void*, void*>)(delegate*<std.dq*, CMTObjectFixedQuantity**, CMTObjectFixedQuantity**, CMTObjectFixedQuantity**, CMTObjectFixedQuantity**>)&Module1.bfg;
+                case 2: return (delegate*<void*, void*, void*, void*, void*>)(delegate*<std.dr*, sbyte**, sbyte**, sbyte**, sbyte**>)&Module1.bfh;
+                case 3: return (delegate*<void*, void*, void*, void*, void*>)(delegate*<std.ds*, CMTObjectPluPrice**, CMTObjectPluPrice**, CMTObjectPluPrice**, CMTObjectPluPrice**>)&Module1.bfi;
+                case 4: return (delegate*<void*, void*, void*, void*, void*>)(delegate*<std.dt*, CMTObjectDescription**, CMTObjectDescription**, CMTObjectDescription**, CMTObjectDescription**>)&Module1.bfj;
+                case 5: return (delegate*<void*, void*, void*, void*, void*>)(delegate*<std.du*, CMTObjectPluDate**, CMTObjectPluDate**, CMTObjectPluDate**, CMTObjectPluDate**>)&Module1.bfk;
+                default: return (delegate*<void*, void*, void*, void*, void*>)(delegate*<std.dv*, CMTObjectPluLabelFormatID**, CMTObjectPluLabelFormatID**, CMTObjectPluLabelFormatID**, CMTObjectPluLabelFormatID**>)&Module1.bfl;
+            }
+        }
+
+        [Theory]
+        [InlineData(0)] [InlineData(1)] [InlineData(2)] [InlineData(3)] [InlineData(4)] [InlineData(5)] [InlineData(6)]
+        public void Range_copy_handles_overlap_and_returns_the_end(int which)
+        {
+            int* p = (int*)Module1.@new(32);
+            for (int i = 0; i < 8; i++) p[i] = i + 1;
+            Assert.Equal((long)(p + 7), (long)Copy(which)(null, p, p + 5, p + 2));
+            Assert.Equal(new[] { 1, 2, 1, 2, 3, 4, 5, 8 }, new Span<int>(p, 8).ToArray());
+            Assert.Equal((long)(p + 5), (long)Copy(which)(null, p + 2, p + 7, p));
+            Assert.Equal(new[] { 1, 2, 3, 4, 5, 4, 5, 8 }, new Span<int>(p, 8).ToArray());
+        }
+
+        [Fact]
+        public void Storage_release_gives_each_block_back()
+        {
+            void*[] blocks = new void*[9];
+            for (int i = 0; i < blocks.Length; i++) blocks[i] = Module1.@new(16);
+            Module1.bbx(null, (CMTObjectETText**)blocks[0], 4);
+            Module1.ber(null, (CMTObjectFixedQuantity**)blocks[1], 4);
+            Module1.bes(null, (sbyte**)blocks[2], 4);
+            Module1.bet(null, (CMTObjectPluPrice**)blocks[3], 4);
+            Module1.beu(null, (CMTObjectDescription**)blocks[4], 4);
+            Module1.bev(null, (CMTObjectPluDate**)blocks[5], 4);
+            Module1.bew(null, (CMTObjectPluLabelFormatID**)blocks[6], 4);
+            Module1.bex(null, (CMTObjectPluImage**)blocks[7], 4);
+            Module1.bey(null, (CMTObjectPluTareID**)blocks[8], 4);
+            foreach (void* block in blocks) Assert.False(Module1.IsLive(block));
+            void* last = Module1.@new(16);
+            Module1.bez(null, (int*)last, 4);
+            Assert.False(Module1.IsLive(last));
+        }
+
+        [Fact]
+        public void Optional_values_set_the_flag_and_read_the_value()
+        {
+            ap a = default; aq q = default; ar r = default; aw w = default; cm c = default;
+            EDescriptionType d = (EDescriptionType)3; EUnitOfMeasure u = (EUnitOfMeasure)4; EImageType img = (EImageType)5; double x = 2.5;
+            Assert.True(&a == Module1.bdg(&a, &d));
+            Module1.bdh(&q, &u);
+            Module1.bdk(&w, &img);
+            Module1.bdl(&c, &x);
+            Assert.Equal((d, (byte)1), (a._Value, a._Present));
+            Assert.Equal((img, (byte)1), (w._Value, w._Present));
+            Assert.Equal((2.5, (byte)1), (c._Value, c._Present));
+            Assert.Equal(u, Module1.bdi(&q));
+            r._Value = (EPluDateType)6;
+            Assert.Equal((EPluDateType)6, Module1.bdj(&r));
+            Assert.Equal(0, r._Present);
+        }
+
+        [Fact]
+        public void Forwarders_reach_the_shared_handler_with_the_same_arguments()
+        {
+            CMTXmlLegacyExtraText e = new CMTXmlLegacyExtraText { _Id = 41 };
+            CMTXmlLegacyFixedQuantity f = new CMTXmlLegacyFixedQuantity { _Id = 42 };
+            CMTXmlLegacyHeadingFoot h = new CMTXmlLegacyHeadingFoot { _Id = 43 };
+            CMTXmlLegacyItem i = new CMTXmlLegacyItem { _Id = 44 };
+            sbyte* s1 = (sbyte*)0x1000, s2 = (sbyte*)0x2000;
+            Module1.Received.Clear();
+            Module1.Answer = false;
+            Module1.bbp(&e, s1);
+            Assert.False(Module1.bbr(&e, s1, s2));
+            Module1.bbs(&e, s1);
+            Module1.bcg(&f, s1);
+            Module1.bch(&f, s1);
+            Assert.False(Module1.bci(&f, s1, s2));
+            Module1.Answer = true;
+            Assert.True(Module1.bcj(&f, s1, s2));
+            Module1.bck(&f, s2);
+            Assert.True(Module1.bct(&h, s1, s2));
+            Module1.bcu(&h, s2);
+            Assert.True(Module1.bdd(&i, s1, s2));
+            Module1.bde(&i, s2);
+            long pe = (long)&e, pf = (long)&f, ph = (long)&h, pi = (long)&i;
+            object[][] expected = {
+                new object[] { "bwm", pe, 0x1000L }, new object[] { "bwn", pe, 0x1000L, 0x2000L }, new object[] { "bwo", pe, 0x1000L },
+                new object[] { "bwl", pf, 0x1000L }, new object[] { "bwm", pf, 0x1000L }, new object[] { "bxc", pf, 0x1000L, 0x2000L },
+                new object[] { "bwn", pf, 0x1000L, 0x2000L }, new object[] { "bwo", pf, 0x2000L },
+                new object[] { "bwn", ph, 0x1000L, 0x2000L }, new object[] { "bwo", ph, 0x2000L },
+                new object[] { "bwn", pi, 0x1000L, 0x2000L }, new object[] { "bwo", pi, 0x2000L } };
+            Assert.Equal(expected, Module1.Received.ToArray());
+
+            Module1.Received.Clear();
+            Assert.True(Module1.bbt(&e));
+            Assert.True(Module1.bcl(&f));
+            Assert.True(Module1.bcv(&h));
+            Assert.True(Module1.bdf(&i));
+            Assert.Equal(new[] {
+                new object[] { "bwj", 41, Module1.xu }, new object[] { "bwk", 41, Module1.xu },
+                new object[] { "bwj", 42, Module1.ym }, new object[] { "bwk", 42, Module1.ym },
+                new object[] { "bwj", 43, Module1.zu }, new object[] { "bwk", 43, Module1.zu },
+                new object[] { "bwj", 44, Module1.aax }, new object[] { "bwk", 44, Module1.aax } }, Module1.Received.ToArray());
+            Assert.Equal(4, new[] { Module1.xu, Module1.ym, Module1.zu, Module1.aax }.Distinct().Count());
+        }
+    }
+}
