@@ -168,30 +168,15 @@ namespace CardPaymentBusiness
 
         public bool WriteAliPayExLog(string input)
         {
-            FileStream fs = null;
-            StreamWriter sw = null;
             try
             {
                 string dirPath = string.Format(@"{0}\AliPayLog", GConn.AppPath);
-                string filePath = string.Empty;
-
-                if (!Directory.Exists(dirPath))
-                {
-                    Directory.CreateDirectory(dirPath);
-                }
-                filePath = string.Format(@"{0}\ExLog-{1}-{2}.txt", dirPath, DateTime.Now.ToString("yyyyMMdd"), ScaleID);
-                fs = new FileStream(filePath, FileMode.Append, FileAccess.Write);
-                sw = new StreamWriter(fs);
-                sw.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + input);
-                sw.Close();
-                fs.Close();
+                Directory.CreateDirectory(dirPath);
+                File.AppendAllText(string.Format(@"{0}\ExLog-{1}-{2}.txt", dirPath, DateTime.Now.ToString("yyyyMMdd"), ScaleID),
+                    DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + input + Environment.NewLine);
             }
             catch
             {
-                if (sw != null)
-                    sw.Close();
-                if (fs != null)
-                    fs.Close();
             }
             return true;
         }
