@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using CardPaymentBusiness;
 using Xunit;
 
@@ -52,6 +53,26 @@ namespace CardPaymentBusiness.Tests
                 File.Delete(Path.Combine(GConn.AppPath, GConn.ConfigFile));
                 Assert.Equal("y", new CardPaymentBus().Test("y"));
                 Assert.Contains("配置文件不存在", File.ReadAllText(log));
+            }
+        }
+
+        [Fact]
+        public void Example_host_creates_the_bus_by_class_id_and_calls_the_named_method()
+        {
+            using (StandInDb db = new StandInDb())
+            {
+                TextWriter console = Console.Out;
+                StringWriter output = new StringWriter();
+                Console.SetOut(output);
+                try
+                {
+                    Assembly.Load("PosHost").EntryPoint.Invoke(null, new object[] { new[] { "HandleQueryCard", "3,8001,1,S0001,C1" } });
+                }
+                finally
+                {
+                    Console.SetOut(console);
+                }
+                Assert.Equal("返回值：0\nstrOutput：0,张三,500,8001,,\n", output.ToString().Replace("\r", ""));
             }
         }
 
