@@ -64,8 +64,6 @@ namespace StandIns
             conn.CreateFunction("object_id", (string name) => ObjectName(name));
             conn.CreateFunction("QUOTENAME", (string name) => name == null || name.Length > 128 ? null : "[" + name.Replace("]", "]]") + "]");
             conn.CreateFunction("OBJECTPROPERTY", (string id, string prop) => id != null && prop == "IsUserTable" ? 1 : 0);
-            conn.CreateFunction("getdate", () => DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff"));
-            conn.CreateFunction("isnull", (object a, object b) => a ?? b);
             return conn;
         }
 
@@ -431,12 +429,7 @@ namespace StandIns
                 }
                 else if (Regex.IsMatch(decl, "^(real|float|double)")) _kind = 'f';
                 else if (Regex.IsMatch(decl, "^(datetime|date|smalldatetime)")) _kind = 't';
-                else if (Regex.IsMatch(decl, "^(blob|binary|varbinary|image)")) _kind = 'b';
-                else
-                {
-                    _kind = 's';
-                    _size = values.Any(v => v != DBNull.Value && Convert.ToString(v, CultureInfo.InvariantCulture).Length > 4000) ? 0xFFFF : 8000;
-                }
+                else _kind = 's';
             }
 
             public void WriteTypeInfo(TdsWriter w)
@@ -447,8 +440,7 @@ namespace StandIns
                     case 'd': w.Byte(0x6A); w.Byte(17); w.Byte(38); w.Byte((byte)_scale); break;
                     case 'f': w.Byte(0x6D); w.Byte(8); break;
                     case 't': w.Byte(0x6F); w.Byte(8); break;
-                    case 'b': w.Byte(0xA5); w.UShort(8000); break;
-                    default: w.Byte(0xE7); w.UShort(_size); w.Bytes(Collation); break;
+                    default: w.Byte(0xE7); w.UShort(8000); w.Bytes(Collation); break;
                 }
             }
 
@@ -483,26 +475,11 @@ namespace StandIns
                         w.Int((t.Date - new DateTime(1900, 1, 1)).Days);
                         w.Int((int)Math.Round(t.TimeOfDay.TotalMilliseconds * 0.3));
                         break;
-                    case 'b':
-                        if (isNull) { w.UShort(0xFFFF); break; }
-                        byte[] b = (byte[])v;
-                        w.UShort(b.Length);
-                        w.Bytes(b);
-                        break;
                     default:
-                        byte[] s = isNull ? null : Encoding.Unicode.GetBytes(Convert.ToString(v, CultureInfo.InvariantCulture));
-                        if (_size != 0xFFFF)
-                        {
-                            w.UShort(isNull ? 0xFFFF : s.Length);
-                            if (!isNull) w.Bytes(s);
-                        }
-                        else if (isNull) w.Bytes(BitConverter.GetBytes(ulong.MaxValue));
-                        else
-                        {
-                            w.Bytes(BitConverter.GetBytes((long)s.Length));
-                            if (s.Length > 0) { w.Int(s.Length); w.Bytes(s); }
-                            w.Int(0);
-                        }
+                        if (isNull) { w.UShort(0xFFFF); break; }
+                        byte[] s = Encoding.Unicode.GetBytes(Convert.ToString(v, CultureInfo.InvariantCulture));
+                        w.UShort(s.Length);
+                        w.Bytes(s);
                         break;
                 }
             }
@@ -564,14 +541,12 @@ namespace StandIns
                 byte type = Byte();
                 switch (type)
                 {
-                    case 0x26: case 0x68: case 0x6D: case 0x6E: case 0x6F:
+                    case 0x26: case 0x6F:
                         {
                             Byte();
                             int len = Byte();
                             if (len == 0) return null;
                             byte[] v = Bytes(len);
-                            if (type == 0x6D) return len == 4 ? BitConverter.ToSingle(v, 0) : BitConverter.ToDouble(v, 0);
-                            if (type == 0x6E) return (len == 4 ? BitConverter.ToInt32(v, 0) : ((long)BitConverter.ToInt32(v, 0) << 32) | BitConverter.ToUInt32(v, 4)) / 10000m;
                             if (type == 0x6F)
                                 return new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(v, 0)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(v, 4) / 0.3));
                             return len == 1 ? v[0] : len == 2 ? BitConverter.ToInt16(v, 0) : len == 4 ? BitConverter.ToInt32(v, 0) : BitConverter.ToInt64(v, 0);
@@ -585,46 +560,25 @@ namespace StandIns
                             bool positive = Byte() == 1;
                             byte[] mag = new byte[16];
                             Buffer.BlockCopy(Bytes(len - 1), 0, mag, 0, len - 1);
-                            decimal d = new decimal(BitConverter.ToInt32(mag, 0), BitConverter.ToInt32(mag, 4), BitConverter.ToInt32(mag, 8), !positive, (byte)scale);
-                            return (double)d;
+                            return (double)new decimal(BitConverter.ToInt32(mag, 0), BitConverter.ToInt32(mag, 4), BitConverter.ToInt32(mag, 8), !positive, (byte)scale);
                         }
-                    case 0xE7: case 0xA7: case 0xEF: case 0xAF: case 0xA5: case 0xAD:
+                    case 0xE7:
                         {
-                            int max = UShort();
-                            if (type != 0xA5 && type != 0xAD) Bytes(5);
-                            byte[] v = max == 0xFFFF ? Plp() : ShortData();
-                            if (v == null) return null;
-                            return type == 0xA5 || type == 0xAD ? v : (object)(type == 0xE7 || type == 0xEF ? Encoding.Unicode.GetString(v) : Encoding.Latin1.GetString(v));
+                            UShort();
+                            Bytes(5);
+                            int len = UShort();
+                            return len == 0xFFFF ? null : Encoding.Unicode.GetString(Bytes(len));
                         }
-                    case 0x63: case 0x23:
+                    case 0x63:
                         {
                             Int();
                             Bytes(5);
                             int len = Int();
-                            if (len == -1) return null;
-                            byte[] v = Bytes(len);
-                            return type == 0x63 ? Encoding.Unicode.GetString(v) : Encoding.Latin1.GetString(v);
+                            return len == -1 ? null : Encoding.Unicode.GetString(Bytes(len));
                         }
                     default:
                         throw new NotSupportedException("TDS type 0x" + type.ToString("X2"));
                 }
-            }
-
-            byte[] ShortData()
-            {
-                int len = UShort();
-                return len == 0xFFFF ? null : Bytes(len);
-            }
-
-            byte[] Plp()
-            {
-                long total = BitConverter.ToInt64(_b, Pos);
-                Pos += 8;
-                if (total == -1) return null;
-                MemoryStream ms = new MemoryStream();
-                int chunk;
-                while ((chunk = Int()) != 0) ms.Write(Bytes(chunk), 0, chunk);
-                return ms.ToArray();
             }
         }
     }
