@@ -84,11 +84,11 @@ namespace CardPaymentBusiness.Tests
                 string output = string.Empty;
                 Assert.Equal(0, db.Bus.HandleQueryCard("3,8001,1,S0001,C1", ref output));
                 Assert.Equal("0,张三,500,8001,,", output);
-                Assert.Equal(0, db.Bus.HandleQueryCard("3,9999,1,S0001,C1", ref output));
-                Assert.Equal("0,,0,,,", output);
+                Assert.Equal(8, db.Bus.HandleQueryCard("3,9999,1,S0001,C1", ref output));
+                Assert.Equal("8,,0,,,", output);
                 // 只在 S0001 店可用的卡，别的店查不到
                 db.Bus.HandleQueryCard("3,8005,1,S0002,C1", ref output);
-                Assert.Equal("0,,0,,,", output);
+                Assert.Equal("8,,0,,,", output);
                 Assert.Equal(2, db.Bus.HandleQueryCard("3,8001,1", ref output));
                 Assert.Equal(4, db.Bus.HandleQueryCard("3,,1,S0001,C1", ref output));
             }
@@ -132,7 +132,9 @@ namespace CardPaymentBusiness.Tests
                 Assert.Equal("9,会员卡已过期!,200,8004,", Pay(db, "3", "8004", "12.50", "123456", "5", out ret));
                 Assert.Equal("8,会员卡不存在,0,,", Pay(db, "3", "9999", "12.50", "123456", "5", out ret));
                 Assert.Equal("4,4,0,,", Pay(db, "3", "", "12.50", "123456", "5", out ret));
+                Assert.Equal("2,2,0,,", Pay(db, "5", "8001", "12.50", "123456", "5", out ret));
                 string output = string.Empty;
+                Assert.Equal(2, db.Bus.HandlePayment("3,8001,12.50,123456,F1,1,,5,S0001,C1,P1", ref output));
                 Assert.Equal(2, db.Bus.HandlePayment("3,8001,12.50", ref output));
                 Assert.Equal("2,2,0,,", output);
                 Assert.Equal(0, Convert.ToInt32(db.Scalar("select count(1) from t_rm_vip_savelist")));
@@ -157,7 +159,7 @@ namespace CardPaymentBusiness.Tests
         }
 
         [Fact]
-        public void TopUp_is_refused_for_bad_cards_and_short_input()
+        public void TopUp_and_reversals_are_refused_for_bad_cards_and_bad_input()
         {
             using (StandInDb db = new StandInDb())
             {
@@ -169,6 +171,14 @@ namespace CardPaymentBusiness.Tests
                 Assert.Equal(2, db.Bus.HandleReversingTopUp("3,8001,20", ref output));
                 Assert.Equal(2, db.Bus.HandleReversing("3,8001,20", ref output));
                 Assert.Equal(4, db.Bus.HandleReversing("3,,F1,1," + Date + ",7,S0001,C1,P1,20", ref output));
+                // 支付方式不对、日期读不出
+                Assert.Equal(2, db.Bus.HandleTopUp("7,8001,20,F1,1," + Date + ",7,S0001,C1,P1", ref output));
+                Assert.Equal(2, db.Bus.HandleTopUp("3,8001,20,F1,1,,7,S0001,C1,P1", ref output));
+                Assert.Equal(2, db.Bus.HandleReversing("5,8001,F1,1," + Date + ",7,S0001,C1,P1,20", ref output));
+                Assert.Equal(2, db.Bus.HandleReversing("3,8001,F1,1,,7,S0001,C1,P1,20", ref output));
+                Assert.Equal(2, db.Bus.HandleReversingTopUp("8,8001,F1,1," + Date + ",7,S0001,C1,P1,20", ref output));
+                Assert.Equal(2, db.Bus.HandleReversingTopUp("3,8001,F1,1,,7,S0001,C1,P1,20", ref output));
+                Assert.Equal(500m, new VipBll().GetVipInfoInBranch("8001", "S0001").remain_amt);
             }
         }
 

@@ -35,6 +35,12 @@ namespace CardPaymentBusiness.Tests
                     Assert.Equal("8002", reader.GetString(0));
                     Assert.False(reader.Read());
                 }
+                // 这个 GetData 用完关掉共用连接，ExecuteReader 要自己重开
+                DBHelper.GetData("select 1", null, false);
+                using (SqlDataReader reader = DBHelper.ExecuteReader("select vip_name from t_rm_vip_info where card_id = @id", new SqlParameter("@id", "8002")))
+                {
+                    Assert.True(reader.Read());
+                }
                 Assert.Equal(2, DBHelper.GetDataSet("select * from t_rm_vip_type", "types").Tables["types"].Rows.Count);
                 SqlException ex = Assert.Throws<SqlException>(() => DBHelper.GetData("select * from t_missing"));
                 Assert.Equal(208, ex.Number);

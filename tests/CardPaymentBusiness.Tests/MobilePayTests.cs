@@ -112,5 +112,27 @@ namespace CardPaymentBusiness.Tests
                 Assert.Contains("\"trade_state\":\"NOTPAY\"", never.QueryRst);
             }
         }
+
+        [Fact]
+        public void WeChat_pay_or_refund_that_cannot_reach_the_relay_fails_even_after_an_earlier_success()
+        {
+            MobilePayStandIns.Start();
+            using (StandInDb db = new StandInDb())
+            {
+                GInit.InitSaleParm();
+                WXPayBll wx = new WXPayBll();
+                Assert.False(wx.InitWXpay("十二元", WxCode, true));
+                Assert.True(wx.InitWXpay("12.50", WxCode, true));
+                string outTradeNo = string.Empty;
+                Assert.True(wx.ScanBarCodePay(ref outTradeNo));
+                Assert.True(wx.InitWXpay("12.50", outTradeNo, false));
+                Assert.True(wx.WXPayRefund());
+                // 中转服务连不上（那个地址上没有替身在听）
+                GParam.wx_serverip = "127.0.0.2";
+                Assert.False(wx.WXPayRefund());
+                Assert.True(wx.InitWXpay("12.50", WxCode, true));
+                Assert.False(wx.ScanBarCodePay(ref outTradeNo));
+            }
+        }
     }
 }

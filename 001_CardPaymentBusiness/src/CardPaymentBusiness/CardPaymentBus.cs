@@ -81,12 +81,12 @@ namespace CardPaymentBusiness
 
             if (string.IsNullOrEmpty(inEntity.CardID))
             {
-                strOutput = "2";
+                strOutput = "4";
                 return 4;
             }
 
             VipBll vipBll = new VipBll();
-            // An unknown card leaves iResult at 0. The reply then carries the ApiOutEntity
+            // An unknown card answers 8, as in payment. The reply then carries the ApiOutEntity
             // defaults instead of member data.
             vipEntity = vipBll.GetVipInfoInBranch(inEntity.CardID, inEntity.BranchNO);
             if (vipEntity != null)
@@ -95,6 +95,10 @@ namespace CardPaymentBusiness
                 outEntity.ResiduaAmt = vipEntity.remain_amt;
                 outEntity.CardID = vipEntity.card_id;
                 iResult = 0;
+            }
+            else
+            {
+                iResult = 8;
             }
 
             // Reply layout: result,name,balance,card,payment name, with a trailing comma.
@@ -129,8 +133,8 @@ namespace CardPaymentBusiness
             PayBll payBll = new PayBll();
             string realPayCode = string.Empty;
             // Payment needs 11 fields: code, card, amount, password, flow, scale, date, sale flow,
-            // branch, customer, pay no.
-            if (arrInput.Length >= 11)
+            // branch, customer, pay no. A date that does not parse is answered with 2 as well.
+            if (arrInput.Length >= 11 && SIString.TryDateTime(arrInput[6].Replace('T', ' ')).HasValue)
             {
                 inEntity.PayMentInfo = arrInput[0];
                 inEntity.CardID = arrInput[1];
@@ -160,7 +164,7 @@ namespace CardPaymentBusiness
             if (iResult == 0)
             {
                 // Codes 3 and 9 pay from the stored-value card, 7 by Alipay and 8 by WeChat. Any
-                // other code calls no payment and keeps iResult at 0.
+                // other code is answered with 2.
                 if (inEntity.PayMentInfo == "3" || inEntity.PayMentInfo == "9")
                 {
                     // The vipEntity passed in is a new empty object. false marks a normal payment;
@@ -176,6 +180,11 @@ namespace CardPaymentBusiness
                 else if (inEntity.PayMentInfo == "8")
                 {
                     iResult = payBll.PayByWX(inEntity, ref strOutput, ref realPayCode);
+                }
+                else
+                {
+                    strOutput = "2";
+                    iResult = 2;
                 }
             }
 
@@ -237,8 +246,8 @@ namespace CardPaymentBusiness
             VipBll vipBll = new VipBll();
 
             // Reversal needs 10 fields and has a different order from payment: no password, and
-            // the amount comes last.
-            if (arrInput.Length >= 10)
+            // the amount comes last. A date that does not parse is answered with 2 as well.
+            if (arrInput.Length >= 10 && SIString.TryDateTime(arrInput[4].Replace('T', ' ')).HasValue)
             {
                 inEntity.PayMentInfo = arrInput[0];
                 inEntity.CardID = arrInput[1];
@@ -294,6 +303,11 @@ namespace CardPaymentBusiness
                 {
                     iResult = payBll.ReturnByWX(inEntity, ref strOutput);
                 }
+                else
+                {
+                    strOutput = "2";
+                    iResult = 2;
+                }
             }
 
             if (inEntity.PayMentInfo == "3" || inEntity.PayMentInfo == "9")
@@ -341,8 +355,9 @@ namespace CardPaymentBusiness
             PayBll payBll = new PayBll();
 
             // Top-up takes the payment layout without the password field: code, card, amount,
-            // flow, scale, date, sale flow, branch, customer, pay no.
-            if (arrInput.Length >= 10)
+            // flow, scale, date, sale flow, branch, customer, pay no. A date that does not parse is
+            // answered with 2 as well.
+            if (arrInput.Length >= 10 && SIString.TryDateTime(arrInput[5].Replace('T', ' ')).HasValue)
             {
                 inEntity.PayMentInfo = arrInput[0];
                 inEntity.CardID = arrInput[1];
@@ -367,12 +382,17 @@ namespace CardPaymentBusiness
             }
             if (iResult == 0)
             {
-                // Only codes 3 and 9 change a balance. Other codes return 0 without a top-up.
+                // Only codes 3 and 9 change a balance. Other codes are answered with 2.
                 if (inEntity.PayMentInfo == "3" || inEntity.PayMentInfo == "9")
                 {
                     // The amount is passed with its input sign. The top-up reversal calls the same
                     // method with a negative amount.
                     iResult = payBll.UpdateResidualAmt(inEntity, vipEntity, ref strOutput);
+                }
+                else
+                {
+                    strOutput = "2";
+                    iResult = 2;
                 }
             }
             // The lookup runs even after a validation failure, with the CardID as it stands.
@@ -419,7 +439,7 @@ namespace CardPaymentBusiness
             PayBll payBll = new PayBll();
             VipBll vipBll = new VipBll();
 
-            if (arrInput.Length >= 10)
+            if (arrInput.Length >= 10 && SIString.TryDateTime(arrInput[4].Replace('T', ' ')).HasValue)
             {
                 inEntity.PayMentInfo = arrInput[0];
                 inEntity.CardID = arrInput[1];
@@ -460,6 +480,11 @@ namespace CardPaymentBusiness
                         strOutput = "没有对应的储值卡流水,冲正失败";
                         iResult = 28;
                     }
+                }
+                else
+                {
+                    strOutput = "2";
+                    iResult = 2;
                 }
             }
             vipEntity = vipBll.GetVipInfoInBranch(inEntity.CardID, inEntity.BranchNO);

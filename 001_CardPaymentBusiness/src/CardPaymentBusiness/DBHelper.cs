@@ -1032,11 +1032,13 @@ namespace CardPaymentBusiness
             try
             {
                 SqlCommand cmd = new SqlCommand();
+                if (_conn.State != ConnectionState.Open)
+                {
+                    _conn.Open();
+                }
                 PrepareCommand(cmd, _conn, null, SQLString, cmdParms);
                 // CommandBehavior.CloseConnection closes the shared _conn when the caller disposes
-                // the reader, so every later call on this class has to reopen it. Unlike the other
-                // helpers, this method never opens _conn itself, so it throws when the connection
-                // is closed.
+                // the reader, so every later call on this class has to reopen it.
                 SqlDataReader myReader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
                 cmd.Parameters.Clear();
 

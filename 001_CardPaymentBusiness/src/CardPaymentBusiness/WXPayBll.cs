@@ -115,6 +115,7 @@ namespace CardPaymentBusiness
             catch (Exception e)
             {
                 WriteWXPayExLog("初始化WXPay参数失败！：" + e.Message);
+                return false;
             }
             return true;
         }
@@ -178,6 +179,7 @@ namespace CardPaymentBusiness
             catch (Exception e)
             {
                 WriteWXPayExLog(e.Message);
+                strCTRst = string.Empty;
             }
 
             QuariRel.WxPayReturnInfo retinfo = null;
@@ -225,7 +227,7 @@ namespace CardPaymentBusiness
                     }
                     LabelReturnMsg = "支付失败:  " + retinfo.err_code_des + " (" + retinfo.err_code + ")";
 
-                    if (retinfo.err_code.ToUpper() == "AUTHCODEEXPIRE")
+                    if (!string.IsNullOrEmpty(retinfo.err_code) && retinfo.err_code.ToUpper() == "AUTHCODEEXPIRE")
                     {
                         LabelReturnMsg = "支付失败:条码错误，请重新输入！(" + retinfo.err_code_des + ")";
                     }
@@ -422,7 +424,7 @@ namespace CardPaymentBusiness
             DateTime dtB = System.DateTime.Now;
             double _ts = (dtB - dtA).TotalSeconds;
             string timeStr = " 耗时：" + _ts.ToString("N2") + "秒";
-            WriteWXPayExLog("退款结束：" + timeStr + " 。" + _strRefund);
+            WriteWXPayExLog("退款结束：" + timeStr + " 。" + strCRefund);
             if (_ts >= 6)
             {
                 WriteWXPayExLog("通讯耗时超过6秒" + timeStr);
@@ -439,6 +441,7 @@ namespace CardPaymentBusiness
             catch (Exception e)
             {
                 WriteWXPayExLog(e.Message);
+                strCRefund = string.Empty;
             }
             try
             {
@@ -455,7 +458,7 @@ namespace CardPaymentBusiness
                             {
                                 _refund_id = retinfo.refund_id;
                             }
-                            if (!string.IsNullOrEmpty(retinfo.refund_id))
+                            if (!string.IsNullOrEmpty(retinfo.out_refund_no))
                             {
                                 _out_refund_no = retinfo.out_refund_no;
                             }
