@@ -5,7 +5,7 @@ using Xunit;
 namespace CardPaymentBusiness.Tests
 {
     /// <summary>
-    /// Part 002: Module1's vectors of 4-byte slots, optional values and XML forwarders, run on this
+    /// Module1's vectors of 4-byte slots, optional values and XML forwarders, run on this
     /// machine's own architecture with the module's storage below 2 GB.
     /// </summary>
     public unsafe class Module1Tests

@@ -19,7 +19,7 @@ namespace CardPaymentBusiness.Tests
         public StandInDb(string settingsPassword = Password)
         {
             Server = new SqlServerStandIn(0, User, Password,
-                Path.Combine(Root, "001_CardPaymentBusiness", "sql", "schema.sql"), Path.Combine(Root, "stubs", "data.sql"));
+                Path.Combine(Root, "CardPaymentBusiness", "sql", "schema.sql"), Path.Combine(Root, "stubs", "data.sql"));
             WriteSettings("ServerName=127.0.0.1", "ServerPort=" + Server.Port, "DbName=CardPay", "DbUser=" + User,
                 "DbPass=" + settingsPassword, "AppName=CardPaymentBusiness");
             Bus = new CardPaymentBus();
@@ -45,7 +45,7 @@ namespace CardPaymentBusiness.Tests
         static string FindRoot()
         {
             string dir = AppContext.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(dir, "001_CardPaymentBusiness")))
+            while (!File.Exists(Path.Combine(dir, "CardPaymentBusiness.sln")))
             {
                 dir = Path.GetDirectoryName(dir);
             }
