@@ -9,36 +9,36 @@ using System.Runtime.InteropServices;
 /// </summary>
 internal static class std
 {
-	[StructLayout(LayoutKind.Sequential)] internal struct di { internal int _Myfirst, _Mylast, _Myend; }
-	[StructLayout(LayoutKind.Sequential)] internal struct dq { internal int _Myfirst, _Mylast, _Myend; }
-	[StructLayout(LayoutKind.Sequential)] internal struct dr { internal int _Myfirst, _Mylast, _Myend; }
-	[StructLayout(LayoutKind.Sequential)] internal struct ds { internal int _Myfirst, _Mylast, _Myend; }
-	[StructLayout(LayoutKind.Sequential)] internal struct dt { internal int _Myfirst, _Mylast, _Myend; }
-	[StructLayout(LayoutKind.Sequential)] internal struct du { internal int _Myfirst, _Mylast, _Myend; }
-	[StructLayout(LayoutKind.Sequential)] internal struct dv { internal int _Myfirst, _Mylast, _Myend; }
-	[StructLayout(LayoutKind.Sequential)] internal struct dw { internal int _Myfirst, _Mylast, _Myend; }
-	[StructLayout(LayoutKind.Sequential)] internal struct dx { internal int _Myfirst, _Mylast, _Myend; }
-	[StructLayout(LayoutKind.Sequential)] internal struct dy { internal int _Myfirst, _Mylast, _Myend; }
-	internal struct dj { }
-	internal struct dz { }
-	internal struct ea { }
-	internal struct eb { }
-	internal struct ec { }
-	internal struct ed { }
-	internal struct ee { }
-	internal struct ef { }
-	internal struct eg { }
-	internal struct eh { }
+	[StructLayout(LayoutKind.Sequential)] internal struct ETTextVector { internal int _Myfirst, _Mylast, _Myend; }
+	[StructLayout(LayoutKind.Sequential)] internal struct FixedQuantityVector { internal int _Myfirst, _Mylast, _Myend; }
+	[StructLayout(LayoutKind.Sequential)] internal struct StringVector { internal int _Myfirst, _Mylast, _Myend; }
+	[StructLayout(LayoutKind.Sequential)] internal struct PluPriceVector { internal int _Myfirst, _Mylast, _Myend; }
+	[StructLayout(LayoutKind.Sequential)] internal struct DescriptionVector { internal int _Myfirst, _Mylast, _Myend; }
+	[StructLayout(LayoutKind.Sequential)] internal struct PluDateVector { internal int _Myfirst, _Mylast, _Myend; }
+	[StructLayout(LayoutKind.Sequential)] internal struct PluLabelFormatIDVector { internal int _Myfirst, _Mylast, _Myend; }
+	[StructLayout(LayoutKind.Sequential)] internal struct PluImageVector { internal int _Myfirst, _Mylast, _Myend; }
+	[StructLayout(LayoutKind.Sequential)] internal struct PluTareIDVector { internal int _Myfirst, _Mylast, _Myend; }
+	[StructLayout(LayoutKind.Sequential)] internal struct IntVector { internal int _Myfirst, _Mylast, _Myend; }
+	internal struct ETTextAllocator { }
+	internal struct FixedQuantityAllocator { }
+	internal struct StringAllocator { }
+	internal struct PluPriceAllocator { }
+	internal struct DescriptionAllocator { }
+	internal struct PluDateAllocator { }
+	internal struct PluLabelFormatIDAllocator { }
+	internal struct PluImageAllocator { }
+	internal struct PluTareIDAllocator { }
+	internal struct IntAllocator { }
 }
 
 /// <summary>
 /// Optional values: the value at offset 0 and a present flag byte after it.
 /// </summary>
-[StructLayout(LayoutKind.Sequential)] internal struct ap { internal EDescriptionType _Value; internal byte _Present; }
-[StructLayout(LayoutKind.Sequential)] internal struct aq { internal EUnitOfMeasure _Value; internal byte _Present; }
-[StructLayout(LayoutKind.Sequential)] internal struct ar { internal EPluDateType _Value; internal byte _Present; }
-[StructLayout(LayoutKind.Sequential)] internal struct aw { internal EImageType _Value; internal byte _Present; }
-[StructLayout(LayoutKind.Sequential)] internal struct cm { internal double _Value; internal byte _Present; }
+[StructLayout(LayoutKind.Sequential)] internal struct OptionalDescriptionType { internal EDescriptionType _Value; internal byte _Present; }
+[StructLayout(LayoutKind.Sequential)] internal struct OptionalUnitOfMeasure { internal EUnitOfMeasure _Value; internal byte _Present; }
+[StructLayout(LayoutKind.Sequential)] internal struct OptionalPluDateType { internal EPluDateType _Value; internal byte _Present; }
+[StructLayout(LayoutKind.Sequential)] internal struct OptionalImageType { internal EImageType _Value; internal byte _Present; }
+[StructLayout(LayoutKind.Sequential)] internal struct OptionalDouble { internal double _Value; internal byte _Present; }
 
 internal partial class Module1
 {
@@ -160,27 +160,27 @@ internal partial class Module1
 		v[2] = (int)storage + (int)newCapacity * 4;
 	}
 
-	internal unsafe static void bbv(std.di* t, uint n) { MakeRoom(t, n, (delegate*<std.di*, CMTObjectETText**, CMTObjectETText**, CMTObjectETText**, CMTObjectETText**>)&bbz, (delegate*<std.dj*, CMTObjectETText**, uint, void>)&bbx); }
-	internal unsafe static void bdz(std.dq* t, uint n) { MakeRoom(t, n, (delegate*<std.dq*, CMTObjectFixedQuantity**, CMTObjectFixedQuantity**, CMTObjectFixedQuantity**, CMTObjectFixedQuantity**>)&bfg, (delegate*<std.dz*, CMTObjectFixedQuantity**, uint, void>)&ber); }
-	internal unsafe static void bea(std.dr* t, uint n) { MakeRoom(t, n, (delegate*<std.dr*, sbyte**, sbyte**, sbyte**, sbyte**>)&bfh, (delegate*<std.ea*, sbyte**, uint, void>)&bes); }
-	internal unsafe static void beb(std.ds* t, uint n) { MakeRoom(t, n, (delegate*<std.ds*, CMTObjectPluPrice**, CMTObjectPluPrice**, CMTObjectPluPrice**, CMTObjectPluPrice**>)&bfi, (delegate*<std.eb*, CMTObjectPluPrice**, uint, void>)&bet); }
-	internal unsafe static void bec(std.dt* t, uint n) { MakeRoom(t, n, (delegate*<std.dt*, CMTObjectDescription**, CMTObjectDescription**, CMTObjectDescription**, CMTObjectDescription**>)&bfj, (delegate*<std.ec*, CMTObjectDescription**, uint, void>)&beu); }
-	internal unsafe static void bed(std.du* t, uint n) { MakeRoom(t, n, (delegate*<std.du*, CMTObjectPluDate**, CMTObjectPluDate**, CMTObjectPluDate**, CMTObjectPluDate**>)&bfk, (delegate*<std.ed*, CMTObjectPluDate**, uint, void>)&bev); }
-	internal unsafe static void bee(std.dv* t, uint n) { MakeRoom(t, n, (delegate*<std.dv*, CMTObjectPluLabelFormatID**, CMTObjectPluLabelFormatID**, CMTObjectPluLabelFormatID**, CMTObjectPluLabelFormatID**>)&bfl, (delegate*<std.ee*, CMTObjectPluLabelFormatID**, uint, void>)&bew); }
-	internal unsafe static void bef(std.dw* t, uint n) { MakeRoom(t, n, null, (delegate*<std.ef*, CMTObjectPluImage**, uint, void>)&bex); }
-	internal unsafe static void beg(std.dx* t, uint n) { MakeRoom(t, n, null, (delegate*<std.eg*, CMTObjectPluTareID**, uint, void>)&bey); }
-	internal unsafe static void beh(std.dy* t, uint n) { MakeRoom(t, n, null, (delegate*<std.eh*, int*, uint, void>)&bez); }
+	internal unsafe static void Reserve(std.ETTextVector* t, uint n) { MakeRoom(t, n, (delegate*<std.ETTextVector*, CMTObjectETText**, CMTObjectETText**, CMTObjectETText**, CMTObjectETText**>)&MoveRange, (delegate*<std.ETTextAllocator*, CMTObjectETText**, uint, void>)&Deallocate); }
+	internal unsafe static void Reserve(std.FixedQuantityVector* t, uint n) { MakeRoom(t, n, (delegate*<std.FixedQuantityVector*, CMTObjectFixedQuantity**, CMTObjectFixedQuantity**, CMTObjectFixedQuantity**, CMTObjectFixedQuantity**>)&MoveRange, (delegate*<std.FixedQuantityAllocator*, CMTObjectFixedQuantity**, uint, void>)&Deallocate); }
+	internal unsafe static void Reserve(std.StringVector* t, uint n) { MakeRoom(t, n, (delegate*<std.StringVector*, sbyte**, sbyte**, sbyte**, sbyte**>)&MoveRange, (delegate*<std.StringAllocator*, sbyte**, uint, void>)&Deallocate); }
+	internal unsafe static void Reserve(std.PluPriceVector* t, uint n) { MakeRoom(t, n, (delegate*<std.PluPriceVector*, CMTObjectPluPrice**, CMTObjectPluPrice**, CMTObjectPluPrice**, CMTObjectPluPrice**>)&MoveRange, (delegate*<std.PluPriceAllocator*, CMTObjectPluPrice**, uint, void>)&Deallocate); }
+	internal unsafe static void Reserve(std.DescriptionVector* t, uint n) { MakeRoom(t, n, (delegate*<std.DescriptionVector*, CMTObjectDescription**, CMTObjectDescription**, CMTObjectDescription**, CMTObjectDescription**>)&MoveRange, (delegate*<std.DescriptionAllocator*, CMTObjectDescription**, uint, void>)&Deallocate); }
+	internal unsafe static void Reserve(std.PluDateVector* t, uint n) { MakeRoom(t, n, (delegate*<std.PluDateVector*, CMTObjectPluDate**, CMTObjectPluDate**, CMTObjectPluDate**, CMTObjectPluDate**>)&MoveRange, (delegate*<std.PluDateAllocator*, CMTObjectPluDate**, uint, void>)&Deallocate); }
+	internal unsafe static void Reserve(std.PluLabelFormatIDVector* t, uint n) { MakeRoom(t, n, (delegate*<std.PluLabelFormatIDVector*, CMTObjectPluLabelFormatID**, CMTObjectPluLabelFormatID**, CMTObjectPluLabelFormatID**, CMTObjectPluLabelFormatID**>)&MoveRange, (delegate*<std.PluLabelFormatIDAllocator*, CMTObjectPluLabelFormatID**, uint, void>)&Deallocate); }
+	internal unsafe static void Reserve(std.PluImageVector* t, uint n) { MakeRoom(t, n, null, (delegate*<std.PluImageAllocator*, CMTObjectPluImage**, uint, void>)&Deallocate); }
+	internal unsafe static void Reserve(std.PluTareIDVector* t, uint n) { MakeRoom(t, n, null, (delegate*<std.PluTareIDAllocator*, CMTObjectPluTareID**, uint, void>)&Deallocate); }
+	internal unsafe static void Reserve(std.IntVector* t, uint n) { MakeRoom(t, n, null, (delegate*<std.IntAllocator*, int*, uint, void>)&Deallocate); }
 
 	/// <summary>
 	/// The element destroyers: free the object that the slot at this address points to.
 	/// </summary>
-	internal unsafe static void byc(uint slot) { delete((void*)*(int*)slot); }
-	internal unsafe static void byn(uint slot) { delete((void*)*(int*)slot); }
-	internal unsafe static void bze(uint slot) { delete((void*)*(int*)slot); }
-	internal unsafe static void byz(uint slot) { delete((void*)*(int*)slot); }
-	internal unsafe static void byw(uint slot) { delete((void*)*(int*)slot); }
-	internal unsafe static void bzd(uint slot) { delete((void*)*(int*)slot); }
-	internal unsafe static void bys(uint slot) { delete((void*)*(int*)slot); }
+	internal unsafe static void DeleteETText(uint slot) { delete((void*)*(int*)slot); }
+	internal unsafe static void DeleteFixedQuantity(uint slot) { delete((void*)*(int*)slot); }
+	internal unsafe static void DeletePluPrice(uint slot) { delete((void*)*(int*)slot); }
+	internal unsafe static void DeleteDescription(uint slot) { delete((void*)*(int*)slot); }
+	internal unsafe static void DeletePluDate(uint slot) { delete((void*)*(int*)slot); }
+	internal unsafe static void DeletePluLabelFormatID(uint slot) { delete((void*)*(int*)slot); }
+	internal unsafe static void DeletePluImage(uint slot) { delete((void*)*(int*)slot); }
 
 	/// <summary>
 	/// Gives the storage back through the vector's release function and leaves it empty.
@@ -193,11 +193,11 @@ internal partial class Module1
 		v[0] = v[1] = v[2] = 0;
 	}
 
-	internal unsafe static void bcb(std.di* t) { Clear(t, (delegate*<std.dj*, CMTObjectETText**, uint, void>)&bbx); }
-	internal unsafe static void bfy(std.dq* t) { Clear(t, (delegate*<std.dz*, CMTObjectFixedQuantity**, uint, void>)&ber); }
-	internal unsafe static void bfz(std.ds* t) { Clear(t, (delegate*<std.eb*, CMTObjectPluPrice**, uint, void>)&bet); }
-	internal unsafe static void bga(std.dt* t) { Clear(t, (delegate*<std.ec*, CMTObjectDescription**, uint, void>)&beu); }
-	internal unsafe static void bgb(std.du* t) { Clear(t, (delegate*<std.ed*, CMTObjectPluDate**, uint, void>)&bev); }
-	internal unsafe static void bgc(std.dv* t) { Clear(t, (delegate*<std.ee*, CMTObjectPluLabelFormatID**, uint, void>)&bew); }
-	internal unsafe static void bgd(std.dw* t) { Clear(t, (delegate*<std.ef*, CMTObjectPluImage**, uint, void>)&bex); }
+	internal unsafe static void Clear(std.ETTextVector* t) { Clear(t, (delegate*<std.ETTextAllocator*, CMTObjectETText**, uint, void>)&Deallocate); }
+	internal unsafe static void Clear(std.FixedQuantityVector* t) { Clear(t, (delegate*<std.FixedQuantityAllocator*, CMTObjectFixedQuantity**, uint, void>)&Deallocate); }
+	internal unsafe static void Clear(std.PluPriceVector* t) { Clear(t, (delegate*<std.PluPriceAllocator*, CMTObjectPluPrice**, uint, void>)&Deallocate); }
+	internal unsafe static void Clear(std.DescriptionVector* t) { Clear(t, (delegate*<std.DescriptionAllocator*, CMTObjectDescription**, uint, void>)&Deallocate); }
+	internal unsafe static void Clear(std.PluDateVector* t) { Clear(t, (delegate*<std.PluDateAllocator*, CMTObjectPluDate**, uint, void>)&Deallocate); }
+	internal unsafe static void Clear(std.PluLabelFormatIDVector* t) { Clear(t, (delegate*<std.PluLabelFormatIDAllocator*, CMTObjectPluLabelFormatID**, uint, void>)&Deallocate); }
+	internal unsafe static void Clear(std.PluImageVector* t) { Clear(t, (delegate*<std.PluImageAllocator*, CMTObjectPluImage**, uint, void>)&Deallocate); }
 }

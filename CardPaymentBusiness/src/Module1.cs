@@ -14,14 +14,14 @@ internal partial class Module1
 	/// U1 marshals the bool as a single byte for native callers.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool bbr(CMTXmlLegacyExtraText* t, sbyte* szAttName, sbyte* szValue)
+	internal unsafe static bool OnAttribute(CMTXmlLegacyExtraText* t, sbyte* szAttName, sbyte* szValue)
 	{
-		return bwn((CXMLSAXObject*)t, szAttName, szValue);
+		return OnAttribute((CXMLSAXObject*)t, szAttName, szValue);
 	}
 
-	internal unsafe static void bbs(CMTXmlLegacyExtraText* t, sbyte* szMsg)
+	internal unsafe static void OnMessage(CMTXmlLegacyExtraText* t, sbyte* szMsg)
 	{
-		bwo((CXMLSAXObject*)t, szMsg);
+		OnMessage((CXMLSAXObject*)t, szMsg);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -38,7 +38,7 @@ internal partial class Module1
 	/// Appends the pointer held at *_Val, even when *_Val is an element of this same vector. Each
 	/// slot is 4 bytes, so last advances by 4.
 	/// </summary>
-	internal unsafe static void bbu(std.di* t, CMTObjectETText** _Val)
+	internal unsafe static void PushBack(std.ETTextVector* t, CMTObjectETText** _Val)
 	{
 		// t holds first, last and end in words 0, 1 and 2. This is true when _Val lies outside
 		// [first, last), and only then can _Val still be read directly after growth.
@@ -52,7 +52,7 @@ internal partial class Module1
 			// before the write.
 			if (last == (uint)((int*)t)[2])
 			{
-				bbv(t, 1u);
+				Reserve(t, 1u);
 			}
 			slot = (void*)((int*)t)[1];
 			element = (CMTObjectETText**)slot;
@@ -81,13 +81,13 @@ internal partial class Module1
 		else
 		{
 			// _Val points into this vector's own storage, so its position is saved as an index
-			// before bbv can move the buffer. After growth the value is reread from the new first
+			// before Reserve can move the buffer. After growth the value is reread from the new first
 			// pointer at that index.
 			int index = ((int)_Val - *(int*)t) >> 2;
 			uint last = (uint)((int*)t)[1];
 			if (last == (uint)((int*)t)[2])
 			{
-				bbv(t, 1u);
+				Reserve(t, 1u);
 			}
 			slot = (void*)((int*)t)[1];
 			element = (CMTObjectETText**)slot;
@@ -118,16 +118,16 @@ internal partial class Module1
 	/// <summary>
 	/// Releases the storage block at _Ptr.
 	/// </summary>
-	internal unsafe static void bbx(std.dj* t, CMTObjectETText** _Ptr, uint __unnamed001)
+	internal unsafe static void Deallocate(std.ETTextAllocator* t, CMTObjectETText** _Ptr, uint __unnamed001)
 	{
 		delete((void*)_Ptr);
 	}
 
 	/// <summary>
-	/// Runs byc on each element address in turn, then bcb on the vector. A null or empty vector is
-	/// left untouched.
+	/// Runs DeleteETText on each element address in turn, then Clear on the vector. A null or
+	/// empty vector is left untouched.
 	/// </summary>
-	internal unsafe static void bby(std.di* vDest)
+	internal unsafe static void DeleteAll(std.ETTextVector* vDest)
 	{
 		bool notNull = vDest != null;
 		if (notNull)
@@ -142,14 +142,14 @@ internal partial class Module1
 				uint index = 0u;
 				while (index < count)
 				{
-					byc(index * 4u + first);
+					DeleteETText(index * 4u + first);
 					index += 1u;
 					// first and count are reread after every call, so the loop follows the vector
 					// if the call changes its buffer or length.
 					first = (uint)(*(int*)vDest);
 					count = (uint)((*(int*)((byte*)vDest + 4) - (int)first) >> 2);
 				}
-				bcb(vDest);
+				Clear(vDest);
 			}
 		}
 	}
@@ -158,7 +158,7 @@ internal partial class Module1
 	/// Copies the slots of [_First, _Last) to _Ptr and returns the address just past the copy.
 	/// memmove keeps overlapping ranges correct, as when elements shift within one buffer.
 	/// </summary>
-	internal unsafe static CMTObjectETText** bbz(std.di* t, CMTObjectETText** _First, CMTObjectETText** _Last, CMTObjectETText** _Ptr)
+	internal unsafe static CMTObjectETText** MoveRange(std.ETTextVector* t, CMTObjectETText** _First, CMTObjectETText** _Last, CMTObjectETText** _Ptr)
 	{
 		// The shift then multiply keeps whole slots only: a 14-byte span copies 12 bytes, which is
 		// 3 elements.
@@ -177,20 +177,20 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool bci(CMTXmlLegacyFixedQuantity* t, sbyte* szNodeName, sbyte* szValue)
+	internal unsafe static bool OnNodeValue(CMTXmlLegacyFixedQuantity* t, sbyte* szNodeName, sbyte* szValue)
 	{
-		return bxc((CXMLSAXObject*)t, szNodeName, szValue);
+		return OnNodeValue((CXMLSAXObject*)t, szNodeName, szValue);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool bcj(CMTXmlLegacyFixedQuantity* t, sbyte* szAttName, sbyte* szValue)
+	internal unsafe static bool OnAttribute(CMTXmlLegacyFixedQuantity* t, sbyte* szAttName, sbyte* szValue)
 	{
-		return bwn((CXMLSAXObject*)t, szAttName, szValue);
+		return OnAttribute((CXMLSAXObject*)t, szAttName, szValue);
 	}
 
-	internal unsafe static void bck(CMTXmlLegacyFixedQuantity* t, sbyte* szMsg)
+	internal unsafe static void OnMessage(CMTXmlLegacyFixedQuantity* t, sbyte* szMsg)
 	{
-		bwo((CXMLSAXObject*)t, szMsg);
+		OnMessage((CXMLSAXObject*)t, szMsg);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -203,14 +203,14 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool bct(CMTXmlLegacyHeadingFoot* t, sbyte* szAttName, sbyte* szValue)
+	internal unsafe static bool OnAttribute(CMTXmlLegacyHeadingFoot* t, sbyte* szAttName, sbyte* szValue)
 	{
-		return bwn((CXMLSAXObject*)t, szAttName, szValue);
+		return OnAttribute((CXMLSAXObject*)t, szAttName, szValue);
 	}
 
-	internal unsafe static void bcu(CMTXmlLegacyHeadingFoot* t, sbyte* szMsg)
+	internal unsafe static void OnMessage(CMTXmlLegacyHeadingFoot* t, sbyte* szMsg)
 	{
-		bwo((CXMLSAXObject*)t, szMsg);
+		OnMessage((CXMLSAXObject*)t, szMsg);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -223,14 +223,14 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool bdd(CMTXmlLegacyItem* t, sbyte* szAttName, sbyte* szValue)
+	internal unsafe static bool OnAttribute(CMTXmlLegacyItem* t, sbyte* szAttName, sbyte* szValue)
 	{
-		return bwn((CXMLSAXObject*)t, szAttName, szValue);
+		return OnAttribute((CXMLSAXObject*)t, szAttName, szValue);
 	}
 
-	internal unsafe static void bde(CMTXmlLegacyItem* t, sbyte* szMsg)
+	internal unsafe static void OnMessage(CMTXmlLegacyItem* t, sbyte* szMsg)
 	{
-		bwo((CXMLSAXObject*)t, szMsg);
+		OnMessage((CXMLSAXObject*)t, szMsg);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -246,7 +246,7 @@ internal partial class Module1
 	/// Stores the value at offset 0 and sets the flag byte at offset 4 to 1 to mark it present.
 	/// result is returned so calls can chain.
 	/// </summary>
-	internal unsafe static ap* bdg(ap* result, EDescriptionType* t)
+	internal unsafe static OptionalDescriptionType* SetValue(OptionalDescriptionType* result, EDescriptionType* t)
 	{
 		*(sbyte*)((byte*)result + 4) = 1;
 		*(int*)result = *(int*)t;
@@ -254,9 +254,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same present-flag wrapper as bdg, for EUnitOfMeasure.
+	/// Same present-flag wrapper as the first SetValue, for EUnitOfMeasure.
 	/// </summary>
-	internal unsafe static aq* bdh(aq* result, EUnitOfMeasure* t)
+	internal unsafe static OptionalUnitOfMeasure* SetValue(OptionalUnitOfMeasure* result, EUnitOfMeasure* t)
 	{
 		*(sbyte*)((byte*)result + 4) = 1;
 		*(int*)result = *(int*)t;
@@ -266,23 +266,23 @@ internal partial class Module1
 	/// <summary>
 	/// Returns the stored value only; the flag byte at offset 4 is not consulted.
 	/// </summary>
-	internal unsafe static EUnitOfMeasure bdi(aq* t)
+	internal unsafe static EUnitOfMeasure GetValue(OptionalUnitOfMeasure* t)
 	{
 		return (EUnitOfMeasure)(*(int*)t);
 	}
 
 	/// <summary>
-	/// Like bdi, this reads offset 0 without looking at the flag.
+	/// Like the EUnitOfMeasure GetValue, this reads offset 0 without looking at the flag.
 	/// </summary>
-	internal unsafe static EPluDateType bdj(ar* t)
+	internal unsafe static EPluDateType GetValue(OptionalPluDateType* t)
 	{
 		return (EPluDateType)(*(int*)t);
 	}
 
 	/// <summary>
-	/// Same present-flag wrapper as bdg, for EImageType.
+	/// Same present-flag wrapper as the first SetValue, for EImageType.
 	/// </summary>
-	internal unsafe static aw* bdk(aw* result, EImageType* t)
+	internal unsafe static OptionalImageType* SetValue(OptionalImageType* result, EImageType* t)
 	{
 		*(sbyte*)((byte*)result + 4) = 1;
 		*(int*)result = *(int*)t;
@@ -292,7 +292,7 @@ internal partial class Module1
 	/// <summary>
 	/// The double fills offsets 0 to 7, so here the set flag sits at offset 8.
 	/// </summary>
-	internal unsafe static cm* bdl(cm* result, double* t)
+	internal unsafe static OptionalDouble* SetValue(OptionalDouble* result, double* t)
 	{
 		*(sbyte*)((byte*)result + 8) = 1;
 		*(double*)result = *t;
@@ -300,9 +300,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same append as bbu for CMTObjectFixedQuantity pointers, growing through bdz.
+	/// Same append as the first PushBack, for CMTObjectFixedQuantity pointers.
 	/// </summary>
-	internal unsafe static void bdm(std.dq* t, CMTObjectFixedQuantity** _Val)
+	internal unsafe static void PushBack(std.FixedQuantityVector* t, CMTObjectFixedQuantity** _Val)
 	{
 		bool outsideVector = (uint)_Val >= (uint)((int*)t)[1] || (uint)(*(int*)t) > (uint)_Val;
 		void* slot;
@@ -312,7 +312,7 @@ internal partial class Module1
 			uint last = (uint)((int*)t)[1];
 			if (last == (uint)((int*)t)[2])
 			{
-				bdz(t, 1u);
+				Reserve(t, 1u);
 			}
 			slot = (void*)((int*)t)[1];
 			element = (CMTObjectFixedQuantity**)slot;
@@ -340,12 +340,12 @@ internal partial class Module1
 		}
 		else
 		{
-			// The index is taken before bdz can move the buffer.
+			// The index is taken before Reserve can move the buffer.
 			int index = ((int)_Val - *(int*)t) >> 2;
 			uint last = (uint)((int*)t)[1];
 			if (last == (uint)((int*)t)[2])
 			{
-				bdz(t, 1u);
+				Reserve(t, 1u);
 			}
 			slot = (void*)((int*)t)[1];
 			element = (CMTObjectFixedQuantity**)slot;
@@ -374,9 +374,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same append as bbu for sbyte pointers, growing through bea.
+	/// Same append as the first PushBack, for sbyte pointers.
 	/// </summary>
-	internal unsafe static void bdn(std.dr* t, sbyte** _Val)
+	internal unsafe static void PushBack(std.StringVector* t, sbyte** _Val)
 	{
 		bool outsideVector = (uint)_Val >= (uint)((int*)t)[1] || (uint)(*(int*)t) > (uint)_Val;
 		void* slot;
@@ -386,7 +386,7 @@ internal partial class Module1
 			uint last = (uint)((int*)t)[1];
 			if (last == (uint)((int*)t)[2])
 			{
-				bea(t, 1u);
+				Reserve(t, 1u);
 			}
 			slot = (void*)((int*)t)[1];
 			element = (sbyte**)slot;
@@ -414,12 +414,12 @@ internal partial class Module1
 		}
 		else
 		{
-			// The index is taken before bea can move the buffer.
+			// The index is taken before Reserve can move the buffer.
 			int index = ((int)_Val - *(int*)t) >> 2;
 			uint last = (uint)((int*)t)[1];
 			if (last == (uint)((int*)t)[2])
 			{
-				bea(t, 1u);
+				Reserve(t, 1u);
 			}
 			slot = (void*)((int*)t)[1];
 			element = (sbyte**)slot;
@@ -450,24 +450,24 @@ internal partial class Module1
 	/// <summary>
 	/// Element count is (last - first) / 4. For example, 0x2000 and 0x2010 give 4.
 	/// </summary>
-	internal unsafe static uint bdo(std.ds* t)
+	internal unsafe static uint Size(std.PluPriceVector* t)
 	{
 		return (uint)((((int*)t)[1] - *(int*)t) >> 2);
 	}
 
 	/// <summary>
-	/// Returns the address of slot _Pos. The caller must keep _Pos below the count from bdo,
+	/// Returns the address of slot _Pos. The caller must keep _Pos below the count from Size,
 	/// because nothing here checks it.
 	/// </summary>
-	internal unsafe static CMTObjectPluPrice** bdp(std.ds* t, uint _Pos)
+	internal unsafe static CMTObjectPluPrice** ElementAt(std.PluPriceVector* t, uint _Pos)
 	{
 		return (CMTObjectPluPrice**)((byte*)(*(int*)t) + _Pos * 4u);
 	}
 
 	/// <summary>
-	/// Same append as bbu for CMTObjectPluPrice pointers, growing through beb.
+	/// Same append as the first PushBack, for CMTObjectPluPrice pointers.
 	/// </summary>
-	internal unsafe static void bdq(std.ds* t, CMTObjectPluPrice** _Val)
+	internal unsafe static void PushBack(std.PluPriceVector* t, CMTObjectPluPrice** _Val)
 	{
 		bool outsideVector = (uint)_Val >= (uint)((int*)t)[1] || (uint)(*(int*)t) > (uint)_Val;
 		void* slot;
@@ -477,7 +477,7 @@ internal partial class Module1
 			uint last = (uint)((int*)t)[1];
 			if (last == (uint)((int*)t)[2])
 			{
-				beb(t, 1u);
+				Reserve(t, 1u);
 			}
 			slot = (void*)((int*)t)[1];
 			element = (CMTObjectPluPrice**)slot;
@@ -505,12 +505,12 @@ internal partial class Module1
 		}
 		else
 		{
-			// The index is taken before beb can move the buffer.
+			// The index is taken before Reserve can move the buffer.
 			int index = ((int)_Val - *(int*)t) >> 2;
 			uint last = (uint)((int*)t)[1];
 			if (last == (uint)((int*)t)[2])
 			{
-				beb(t, 1u);
+				Reserve(t, 1u);
 			}
 			slot = (void*)((int*)t)[1];
 			element = (CMTObjectPluPrice**)slot;
@@ -539,9 +539,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same append as bbu for CMTObjectDescription pointers, growing through bec.
+	/// Same append as the first PushBack, for CMTObjectDescription pointers.
 	/// </summary>
-	internal unsafe static void bdr(std.dt* t, CMTObjectDescription** _Val)
+	internal unsafe static void PushBack(std.DescriptionVector* t, CMTObjectDescription** _Val)
 	{
 		bool outsideVector = (uint)_Val >= (uint)((int*)t)[1] || (uint)(*(int*)t) > (uint)_Val;
 		void* slot;
@@ -551,7 +551,7 @@ internal partial class Module1
 			uint last = (uint)((int*)t)[1];
 			if (last == (uint)((int*)t)[2])
 			{
-				bec(t, 1u);
+				Reserve(t, 1u);
 			}
 			slot = (void*)((int*)t)[1];
 			element = (CMTObjectDescription**)slot;
@@ -579,12 +579,12 @@ internal partial class Module1
 		}
 		else
 		{
-			// The index is taken before bec can move the buffer.
+			// The index is taken before Reserve can move the buffer.
 			int index = ((int)_Val - *(int*)t) >> 2;
 			uint last = (uint)((int*)t)[1];
 			if (last == (uint)((int*)t)[2])
 			{
-				bec(t, 1u);
+				Reserve(t, 1u);
 			}
 			slot = (void*)((int*)t)[1];
 			element = (CMTObjectDescription**)slot;
@@ -613,25 +613,25 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Element count, computed as in bdo.
+	/// Element count, computed as for the CMTObjectPluPrice vector.
 	/// </summary>
-	internal unsafe static uint bds(std.du* t)
+	internal unsafe static uint Size(std.PluDateVector* t)
 	{
 		return (uint)((((int*)t)[1] - *(int*)t) >> 2);
 	}
 
 	/// <summary>
-	/// Slot address as in bdp; _Pos must be below the count from bds.
+	/// Slot address as for the CMTObjectPluPrice vector; _Pos must be below the count from Size.
 	/// </summary>
-	internal unsafe static CMTObjectPluDate** bdt(std.du* t, uint _Pos)
+	internal unsafe static CMTObjectPluDate** ElementAt(std.PluDateVector* t, uint _Pos)
 	{
 		return (CMTObjectPluDate**)((byte*)(*(int*)t) + _Pos * 4u);
 	}
 
 	/// <summary>
-	/// Same append as bbu for CMTObjectPluDate pointers, growing through bed.
+	/// Same append as the first PushBack, for CMTObjectPluDate pointers.
 	/// </summary>
-	internal unsafe static void bdu(std.du* t, CMTObjectPluDate** _Val)
+	internal unsafe static void PushBack(std.PluDateVector* t, CMTObjectPluDate** _Val)
 	{
 		bool outsideVector = (uint)_Val >= (uint)((int*)t)[1] || (uint)(*(int*)t) > (uint)_Val;
 		void* slot;
@@ -641,7 +641,7 @@ internal partial class Module1
 			uint last = (uint)((int*)t)[1];
 			if (last == (uint)((int*)t)[2])
 			{
-				bed(t, 1u);
+				Reserve(t, 1u);
 			}
 			slot = (void*)((int*)t)[1];
 			element = (CMTObjectPluDate**)slot;
@@ -669,12 +669,12 @@ internal partial class Module1
 		}
 		else
 		{
-			// The index is taken before bed can move the buffer.
+			// The index is taken before Reserve can move the buffer.
 			int index = ((int)_Val - *(int*)t) >> 2;
 			uint last = (uint)((int*)t)[1];
 			if (last == (uint)((int*)t)[2])
 			{
-				bed(t, 1u);
+				Reserve(t, 1u);
 			}
 			slot = (void*)((int*)t)[1];
 			element = (CMTObjectPluDate**)slot;
@@ -703,9 +703,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same append as bbu for CMTObjectPluLabelFormatID pointers, growing through bee.
+	/// Same append as the first PushBack, for CMTObjectPluLabelFormatID pointers.
 	/// </summary>
-	internal unsafe static void bdv(std.dv* t, CMTObjectPluLabelFormatID** _Val)
+	internal unsafe static void PushBack(std.PluLabelFormatIDVector* t, CMTObjectPluLabelFormatID** _Val)
 	{
 		bool outsideVector = (uint)_Val >= (uint)((int*)t)[1] || (uint)(*(int*)t) > (uint)_Val;
 		void* slot;
@@ -715,7 +715,7 @@ internal partial class Module1
 			uint last = (uint)((int*)t)[1];
 			if (last == (uint)((int*)t)[2])
 			{
-				bee(t, 1u);
+				Reserve(t, 1u);
 			}
 			slot = (void*)((int*)t)[1];
 			element = (CMTObjectPluLabelFormatID**)slot;
@@ -743,12 +743,12 @@ internal partial class Module1
 		}
 		else
 		{
-			// The index is taken before bee can move the buffer.
+			// The index is taken before Reserve can move the buffer.
 			int index = ((int)_Val - *(int*)t) >> 2;
 			uint last = (uint)((int*)t)[1];
 			if (last == (uint)((int*)t)[2])
 			{
-				bee(t, 1u);
+				Reserve(t, 1u);
 			}
 			slot = (void*)((int*)t)[1];
 			element = (CMTObjectPluLabelFormatID**)slot;
@@ -777,9 +777,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same append as bbu for CMTObjectPluImage pointers, growing through bef.
+	/// Same append as the first PushBack, for CMTObjectPluImage pointers.
 	/// </summary>
-	internal unsafe static void bdw(std.dw* t, CMTObjectPluImage** _Val)
+	internal unsafe static void PushBack(std.PluImageVector* t, CMTObjectPluImage** _Val)
 	{
 		bool outsideVector = (uint)_Val >= (uint)((int*)t)[1] || (uint)(*(int*)t) > (uint)_Val;
 		void* slot;
@@ -789,7 +789,7 @@ internal partial class Module1
 			uint last = (uint)((int*)t)[1];
 			if (last == (uint)((int*)t)[2])
 			{
-				bef(t, 1u);
+				Reserve(t, 1u);
 			}
 			slot = (void*)((int*)t)[1];
 			element = (CMTObjectPluImage**)slot;
@@ -817,12 +817,12 @@ internal partial class Module1
 		}
 		else
 		{
-			// The index is taken before bef can move the buffer.
+			// The index is taken before Reserve can move the buffer.
 			int index = ((int)_Val - *(int*)t) >> 2;
 			uint last = (uint)((int*)t)[1];
 			if (last == (uint)((int*)t)[2])
 			{
-				bef(t, 1u);
+				Reserve(t, 1u);
 			}
 			slot = (void*)((int*)t)[1];
 			element = (CMTObjectPluImage**)slot;
@@ -851,9 +851,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same append as bbu for CMTObjectPluTareID pointers, growing through beg.
+	/// Same append as the first PushBack, for CMTObjectPluTareID pointers.
 	/// </summary>
-	internal unsafe static void bdx(std.dx* t, CMTObjectPluTareID** _Val)
+	internal unsafe static void PushBack(std.PluTareIDVector* t, CMTObjectPluTareID** _Val)
 	{
 		bool outsideVector = (uint)_Val >= (uint)((int*)t)[1] || (uint)(*(int*)t) > (uint)_Val;
 		void* slot;
@@ -863,7 +863,7 @@ internal partial class Module1
 			uint last = (uint)((int*)t)[1];
 			if (last == (uint)((int*)t)[2])
 			{
-				beg(t, 1u);
+				Reserve(t, 1u);
 			}
 			slot = (void*)((int*)t)[1];
 			element = (CMTObjectPluTareID**)slot;
@@ -891,12 +891,12 @@ internal partial class Module1
 		}
 		else
 		{
-			// The index is taken before beg can move the buffer.
+			// The index is taken before Reserve can move the buffer.
 			int index = ((int)_Val - *(int*)t) >> 2;
 			uint last = (uint)((int*)t)[1];
 			if (last == (uint)((int*)t)[2])
 			{
-				beg(t, 1u);
+				Reserve(t, 1u);
 			}
 			slot = (void*)((int*)t)[1];
 			element = (CMTObjectPluTareID**)slot;
@@ -925,9 +925,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same append as bbu for plain ints, growing through beh. The int is copied by value.
+	/// Same append as the first PushBack, for plain ints. The int is copied by value.
 	/// </summary>
-	internal unsafe static void bdy(std.dy* t, int* _Val)
+	internal unsafe static void PushBack(std.IntVector* t, int* _Val)
 	{
 		bool outsideVector = (uint)_Val >= (uint)((int*)t)[1] || (uint)(*(int*)t) > (uint)_Val;
 		void* slot;
@@ -937,7 +937,7 @@ internal partial class Module1
 			uint last = (uint)((int*)t)[1];
 			if (last == (uint)((int*)t)[2])
 			{
-				beh(t, 1u);
+				Reserve(t, 1u);
 			}
 			slot = (void*)((int*)t)[1];
 			element = (int*)slot;
@@ -965,12 +965,12 @@ internal partial class Module1
 		}
 		else
 		{
-			// The index is taken before beh can move the buffer.
+			// The index is taken before Reserve can move the buffer.
 			int index = ((int)_Val - *(int*)t) >> 2;
 			uint last = (uint)((int*)t)[1];
 			if (last == (uint)((int*)t)[2])
 			{
-				beh(t, 1u);
+				Reserve(t, 1u);
 			}
 			slot = (void*)((int*)t)[1];
 			element = (int*)slot;
@@ -998,55 +998,55 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void ber(std.dz* t, CMTObjectFixedQuantity** _Ptr, uint __unnamed001)
+	internal unsafe static void Deallocate(std.FixedQuantityAllocator* t, CMTObjectFixedQuantity** _Ptr, uint __unnamed001)
 	{
 		delete((void*)_Ptr);
 	}
 
-	internal unsafe static void bes(std.ea* t, sbyte** _Ptr, uint __unnamed001)
+	internal unsafe static void Deallocate(std.StringAllocator* t, sbyte** _Ptr, uint __unnamed001)
 	{
 		delete((void*)_Ptr);
 	}
 
-	internal unsafe static void bet(std.eb* t, CMTObjectPluPrice** _Ptr, uint __unnamed001)
+	internal unsafe static void Deallocate(std.PluPriceAllocator* t, CMTObjectPluPrice** _Ptr, uint __unnamed001)
 	{
 		delete((void*)_Ptr);
 	}
 
-	internal unsafe static void beu(std.ec* t, CMTObjectDescription** _Ptr, uint __unnamed001)
+	internal unsafe static void Deallocate(std.DescriptionAllocator* t, CMTObjectDescription** _Ptr, uint __unnamed001)
 	{
 		delete((void*)_Ptr);
 	}
 
-	internal unsafe static void bev(std.ed* t, CMTObjectPluDate** _Ptr, uint __unnamed001)
+	internal unsafe static void Deallocate(std.PluDateAllocator* t, CMTObjectPluDate** _Ptr, uint __unnamed001)
 	{
 		delete((void*)_Ptr);
 	}
 
-	internal unsafe static void bew(std.ee* t, CMTObjectPluLabelFormatID** _Ptr, uint __unnamed001)
+	internal unsafe static void Deallocate(std.PluLabelFormatIDAllocator* t, CMTObjectPluLabelFormatID** _Ptr, uint __unnamed001)
 	{
 		delete((void*)_Ptr);
 	}
 
-	internal unsafe static void bex(std.ef* t, CMTObjectPluImage** _Ptr, uint __unnamed001)
+	internal unsafe static void Deallocate(std.PluImageAllocator* t, CMTObjectPluImage** _Ptr, uint __unnamed001)
 	{
 		delete((void*)_Ptr);
 	}
 
-	internal unsafe static void bey(std.eg* t, CMTObjectPluTareID** _Ptr, uint __unnamed001)
+	internal unsafe static void Deallocate(std.PluTareIDAllocator* t, CMTObjectPluTareID** _Ptr, uint __unnamed001)
 	{
 		delete((void*)_Ptr);
 	}
 
-	internal unsafe static void bez(std.eh* t, int* _Ptr, uint __unnamed001)
+	internal unsafe static void Deallocate(std.IntAllocator* t, int* _Ptr, uint __unnamed001)
 	{
 		delete((void*)_Ptr);
 	}
 
 	/// <summary>
-	/// Same walk as bby: byn runs on each element, then bfy runs on the vector.
+	/// Same walk as the first DeleteAll: DeleteFixedQuantity on each element, then Clear.
 	/// </summary>
-	internal unsafe static void bfa(std.dq* vDest)
+	internal unsafe static void DeleteAll(std.FixedQuantityVector* vDest)
 	{
 		bool notNull = vDest != null;
 		if (notNull)
@@ -1060,20 +1060,20 @@ internal partial class Module1
 				uint index = 0u;
 				while (index < count)
 				{
-					byn(index * 4u + first);
+					DeleteFixedQuantity(index * 4u + first);
 					index += 1u;
 					first = (uint)(*(int*)vDest);
 					count = (uint)((*(int*)((byte*)vDest + 4) - (int)first) >> 2);
 				}
-				bfy(vDest);
+				Clear(vDest);
 			}
 		}
 	}
 
 	/// <summary>
-	/// Same walk as bby: bze runs on each element, then bfz runs on the vector.
+	/// Same walk as the first DeleteAll: DeletePluPrice on each element, then Clear.
 	/// </summary>
-	internal unsafe static void bfb(std.ds* vDest)
+	internal unsafe static void DeleteAll(std.PluPriceVector* vDest)
 	{
 		bool notNull = vDest != null;
 		if (notNull)
@@ -1087,20 +1087,20 @@ internal partial class Module1
 				uint index = 0u;
 				while (index < count)
 				{
-					bze(index * 4u + first);
+					DeletePluPrice(index * 4u + first);
 					index += 1u;
 					first = (uint)(*(int*)vDest);
 					count = (uint)((*(int*)((byte*)vDest + 4) - (int)first) >> 2);
 				}
-				bfz(vDest);
+				Clear(vDest);
 			}
 		}
 	}
 
 	/// <summary>
-	/// Same walk as bby: byz runs on each element, then bga runs on the vector.
+	/// Same walk as the first DeleteAll: DeleteDescription on each element, then Clear.
 	/// </summary>
-	internal unsafe static void bfc(std.dt* vDest)
+	internal unsafe static void DeleteAll(std.DescriptionVector* vDest)
 	{
 		bool notNull = vDest != null;
 		if (notNull)
@@ -1114,20 +1114,20 @@ internal partial class Module1
 				uint index = 0u;
 				while (index < count)
 				{
-					byz(index * 4u + first);
+					DeleteDescription(index * 4u + first);
 					index += 1u;
 					first = (uint)(*(int*)vDest);
 					count = (uint)((*(int*)((byte*)vDest + 4) - (int)first) >> 2);
 				}
-				bga(vDest);
+				Clear(vDest);
 			}
 		}
 	}
 
 	/// <summary>
-	/// Same walk as bby: byw runs on each element, then bgb runs on the vector.
+	/// Same walk as the first DeleteAll: DeletePluDate on each element, then Clear.
 	/// </summary>
-	internal unsafe static void bfd(std.du* vDest)
+	internal unsafe static void DeleteAll(std.PluDateVector* vDest)
 	{
 		bool notNull = vDest != null;
 		if (notNull)
@@ -1141,20 +1141,20 @@ internal partial class Module1
 				uint index = 0u;
 				while (index < count)
 				{
-					byw(index * 4u + first);
+					DeletePluDate(index * 4u + first);
 					index += 1u;
 					first = (uint)(*(int*)vDest);
 					count = (uint)((*(int*)((byte*)vDest + 4) - (int)first) >> 2);
 				}
-				bgb(vDest);
+				Clear(vDest);
 			}
 		}
 	}
 
 	/// <summary>
-	/// Same walk as bby: bzd runs on each element, then bgc runs on the vector.
+	/// Same walk as the first DeleteAll: DeletePluLabelFormatID on each element, then Clear.
 	/// </summary>
-	internal unsafe static void bfe(std.dv* vDest)
+	internal unsafe static void DeleteAll(std.PluLabelFormatIDVector* vDest)
 	{
 		bool notNull = vDest != null;
 		if (notNull)
@@ -1168,20 +1168,20 @@ internal partial class Module1
 				uint index = 0u;
 				while (index < count)
 				{
-					bzd(index * 4u + first);
+					DeletePluLabelFormatID(index * 4u + first);
 					index += 1u;
 					first = (uint)(*(int*)vDest);
 					count = (uint)((*(int*)((byte*)vDest + 4) - (int)first) >> 2);
 				}
-				bgc(vDest);
+				Clear(vDest);
 			}
 		}
 	}
 
 	/// <summary>
-	/// Same walk as bby: bys runs on each element, then bgd runs on the vector.
+	/// Same walk as the first DeleteAll: DeletePluImage on each element, then Clear.
 	/// </summary>
-	internal unsafe static void bff(std.dw* vDest)
+	internal unsafe static void DeleteAll(std.PluImageVector* vDest)
 	{
 		bool notNull = vDest != null;
 		if (notNull)
@@ -1195,50 +1195,50 @@ internal partial class Module1
 				uint index = 0u;
 				while (index < count)
 				{
-					bys(index * 4u + first);
+					DeletePluImage(index * 4u + first);
 					index += 1u;
 					first = (uint)(*(int*)vDest);
 					count = (uint)((*(int*)((byte*)vDest + 4) - (int)first) >> 2);
 				}
-				bgd(vDest);
+				Clear(vDest);
 			}
 		}
 	}
 
 	/// <summary>
-	/// Same overlapping-safe copy as bbz, returning the end of the copied range.
+	/// Same overlapping-safe copy as the first MoveRange, returning the end of the copied range.
 	/// </summary>
-	internal unsafe static CMTObjectFixedQuantity** bfg(std.dq* t, CMTObjectFixedQuantity** _First, CMTObjectFixedQuantity** _Last, CMTObjectFixedQuantity** _Ptr)
+	internal unsafe static CMTObjectFixedQuantity** MoveRange(std.FixedQuantityVector* t, CMTObjectFixedQuantity** _First, CMTObjectFixedQuantity** _Last, CMTObjectFixedQuantity** _Ptr)
 	{
 		uint num = (uint)((((int)_Last - (int)_First) >> 2) * 4);
 		return (CMTObjectFixedQuantity**)((byte*)memmove((void*)_Ptr, (void*)_First, num) + (int)num);
 	}
 
-	internal unsafe static sbyte** bfh(std.dr* t, sbyte** _First, sbyte** _Last, sbyte** _Ptr)
+	internal unsafe static sbyte** MoveRange(std.StringVector* t, sbyte** _First, sbyte** _Last, sbyte** _Ptr)
 	{
 		uint num = (uint)((((int)_Last - (int)_First) >> 2) * 4);
 		return (sbyte**)((byte*)memmove((void*)_Ptr, (void*)_First, num) + (int)num);
 	}
 
-	internal unsafe static CMTObjectPluPrice** bfi(std.ds* t, CMTObjectPluPrice** _First, CMTObjectPluPrice** _Last, CMTObjectPluPrice** _Ptr)
+	internal unsafe static CMTObjectPluPrice** MoveRange(std.PluPriceVector* t, CMTObjectPluPrice** _First, CMTObjectPluPrice** _Last, CMTObjectPluPrice** _Ptr)
 	{
 		uint num = (uint)((((int)_Last - (int)_First) >> 2) * 4);
 		return (CMTObjectPluPrice**)((byte*)memmove((void*)_Ptr, (void*)_First, num) + (int)num);
 	}
 
-	internal unsafe static CMTObjectDescription** bfj(std.dt* t, CMTObjectDescription** _First, CMTObjectDescription** _Last, CMTObjectDescription** _Ptr)
+	internal unsafe static CMTObjectDescription** MoveRange(std.DescriptionVector* t, CMTObjectDescription** _First, CMTObjectDescription** _Last, CMTObjectDescription** _Ptr)
 	{
 		uint num = (uint)((((int)_Last - (int)_First) >> 2) * 4);
 		return (CMTObjectDescription**)((byte*)memmove((void*)_Ptr, (void*)_First, num) + (int)num);
 	}
 
-	internal unsafe static CMTObjectPluDate** bfk(std.du* t, CMTObjectPluDate** _First, CMTObjectPluDate** _Last, CMTObjectPluDate** _Ptr)
+	internal unsafe static CMTObjectPluDate** MoveRange(std.PluDateVector* t, CMTObjectPluDate** _First, CMTObjectPluDate** _Last, CMTObjectPluDate** _Ptr)
 	{
 		uint num = (uint)((((int)_Last - (int)_First) >> 2) * 4);
 		return (CMTObjectPluDate**)((byte*)memmove((void*)_Ptr, (void*)_First, num) + (int)num);
 	}
 
-	internal unsafe static CMTObjectPluLabelFormatID** bfl(std.dv* t, CMTObjectPluLabelFormatID** _First, CMTObjectPluLabelFormatID** _Last, CMTObjectPluLabelFormatID** _Ptr)
+	internal unsafe static CMTObjectPluLabelFormatID** MoveRange(std.PluLabelFormatIDVector* t, CMTObjectPluLabelFormatID** _First, CMTObjectPluLabelFormatID** _Last, CMTObjectPluLabelFormatID** _Ptr)
 	{
 		uint num = (uint)((((int)_Last - (int)_First) >> 2) * 4);
 		return (CMTObjectPluLabelFormatID**)((byte*)memmove((void*)_Ptr, (void*)_First, num) + (int)num);

@@ -1,5 +1,5 @@
 // 厂商 XML 对象库的替身（编译进 CardPaymentBusiness 程序集）：Module1 的转发函数调用的 CXMLSAXObject 处理函数
-// bwl、bwm、bwn、bxc、bwo 与 bwj、bwk，各类的取值 xu、ym、zu、aax，片段只用指针指向的对象类型与四个枚举。
+// bwl、bwm、OnAttribute、OnNodeValue、OnMessage 与 bwj、bwk，各类的取值 xu、ym、zu、aax，片段只用指针指向的对象类型与四个枚举。
 // 它不解析 XML，只记下收到的调用（处理函数、对象地址、参数），应答取 Answer 的值。
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -33,22 +33,22 @@ internal partial class Module1
 	/// <summary>收到的调用：处理函数名与各参数（指针为地址）</summary>
 	internal static readonly List<object[]> Received = new List<object[]>();
 
-	/// <summary>bwn、bxc 的应答</summary>
+	/// <summary>OnAttribute、OnNodeValue 的应答</summary>
 	internal static bool Answer = true;
 
 	internal unsafe static void bwl(CXMLSAXObject* t, sbyte* szElementName) { Received.Add(new object[] { "bwl", (long)t, (long)szElementName }); }
 	internal unsafe static void bwm(CXMLSAXObject* t, sbyte* szElementName) { Received.Add(new object[] { "bwm", (long)t, (long)szElementName }); }
-	internal unsafe static void bwo(CXMLSAXObject* t, sbyte* szMsg) { Received.Add(new object[] { "bwo", (long)t, (long)szMsg }); }
+	internal unsafe static void OnMessage(CXMLSAXObject* t, sbyte* szMsg) { Received.Add(new object[] { "OnMessage", (long)t, (long)szMsg }); }
 
-	internal unsafe static bool bwn(CXMLSAXObject* t, sbyte* szAttName, sbyte* szValue)
+	internal unsafe static bool OnAttribute(CXMLSAXObject* t, sbyte* szAttName, sbyte* szValue)
 	{
-		Received.Add(new object[] { "bwn", (long)t, (long)szAttName, (long)szValue });
+		Received.Add(new object[] { "OnAttribute", (long)t, (long)szAttName, (long)szValue });
 		return Answer;
 	}
 
-	internal unsafe static bool bxc(CXMLSAXObject* t, sbyte* szNodeName, sbyte* szValue)
+	internal unsafe static bool OnNodeValue(CXMLSAXObject* t, sbyte* szNodeName, sbyte* szValue)
 	{
-		Received.Add(new object[] { "bxc", (long)t, (long)szNodeName, (long)szValue });
+		Received.Add(new object[] { "OnNodeValue", (long)t, (long)szNodeName, (long)szValue });
 		return Answer;
 	}
 

@@ -21,16 +21,16 @@ namespace CardPaymentBusiness.Tests
         {
             switch (which)
             {
-                case 0: return (delegate*<void*, void*, void>)(delegate*<std.di*, CMTObjectETText**, void>)&Module1.bbu;
-                case 1: return (delegate*<void*, void*, void>)(delegate*<std.dq*, CMTObjectFixedQuantity**, void>)&Module1.bdm;
-                case 2: return (delegate*<void*, void*, void>)(delegate*<std.dr*, sbyte**, void>)&Module1.bdn;
-                case 3: return (delegate*<void*, void*, void>)(delegate*<std.ds*, CMTObjectPluPrice**, void>)&Module1.bdq;
-                case 4: return (delegate*<void*, void*, void>)(delegate*<std.dt*, CMTObjectDescription**, void>)&Module1.bdr;
-                case 5: return (delegate*<void*, void*, void>)(delegate*<std.du*, CMTObjectPluDate**, void>)&Module1.bdu;
-                case 6: return (delegate*<void*, void*, void>)(delegate*<std.dv*, CMTObjectPluLabelFormatID**, void>)&Module1.bdv;
-                case 7: return (delegate*<void*, void*, void>)(delegate*<std.dw*, CMTObjectPluImage**, void>)&Module1.bdw;
-                case 8: return (delegate*<void*, void*, void>)(delegate*<std.dx*, CMTObjectPluTareID**, void>)&Module1.bdx;
-                default: return (delegate*<void*, void*, void>)(delegate*<std.dy*, int*, void>)&Module1.bdy;
+                case 0: return (delegate*<void*, void*, void>)(delegate*<std.ETTextVector*, CMTObjectETText**, void>)&Module1.PushBack;
+                case 1: return (delegate*<void*, void*, void>)(delegate*<std.FixedQuantityVector*, CMTObjectFixedQuantity**, void>)&Module1.PushBack;
+                case 2: return (delegate*<void*, void*, void>)(delegate*<std.StringVector*, sbyte**, void>)&Module1.PushBack;
+                case 3: return (delegate*<void*, void*, void>)(delegate*<std.PluPriceVector*, CMTObjectPluPrice**, void>)&Module1.PushBack;
+                case 4: return (delegate*<void*, void*, void>)(delegate*<std.DescriptionVector*, CMTObjectDescription**, void>)&Module1.PushBack;
+                case 5: return (delegate*<void*, void*, void>)(delegate*<std.PluDateVector*, CMTObjectPluDate**, void>)&Module1.PushBack;
+                case 6: return (delegate*<void*, void*, void>)(delegate*<std.PluLabelFormatIDVector*, CMTObjectPluLabelFormatID**, void>)&Module1.PushBack;
+                case 7: return (delegate*<void*, void*, void>)(delegate*<std.PluImageVector*, CMTObjectPluImage**, void>)&Module1.PushBack;
+                case 8: return (delegate*<void*, void*, void>)(delegate*<std.PluTareIDVector*, CMTObjectPluTareID**, void>)&Module1.PushBack;
+                default: return (delegate*<void*, void*, void>)(delegate*<std.IntVector*, int*, void>)&Module1.PushBack;
             }
         }
 
@@ -72,26 +72,26 @@ namespace CardPaymentBusiness.Tests
             {
                 int* value = (int*)Module1.@new(4);
                 *value = i * 11;
-                Module1.bdq((std.ds*)v, (CMTObjectPluPrice**)value);
-                Module1.bdu((std.du*)v, (CMTObjectPluDate**)value);
+                Module1.PushBack((std.PluPriceVector*)v, (CMTObjectPluPrice**)value);
+                Module1.PushBack((std.PluDateVector*)v, (CMTObjectPluDate**)value);
             }
-            Assert.Equal(10u, Module1.bdo((std.ds*)v));
-            Assert.Equal(10u, Module1.bds((std.du*)v));
-            Assert.Equal(v[0] + 8, (int)Module1.bdp((std.ds*)v, 2));
-            Assert.Equal(11, *(int*)Module1.bdt((std.du*)v, 2));
+            Assert.Equal(10u, Module1.Size((std.PluPriceVector*)v));
+            Assert.Equal(10u, Module1.Size((std.PluDateVector*)v));
+            Assert.Equal(v[0] + 8, (int)Module1.ElementAt((std.PluPriceVector*)v, 2));
+            Assert.Equal(11, *(int*)Module1.ElementAt((std.PluDateVector*)v, 2));
         }
 
         static delegate*<void*, void> Walk(int which)
         {
             switch (which)
             {
-                case 0: return (delegate*<void*, void>)(delegate*<std.di*, void>)&Module1.bby;
-                case 1: return (delegate*<void*, void>)(delegate*<std.dq*, void>)&Module1.bfa;
-                case 2: return (delegate*<void*, void>)(delegate*<std.ds*, void>)&Module1.bfb;
-                case 3: return (delegate*<void*, void>)(delegate*<std.dt*, void>)&Module1.bfc;
-                case 4: return (delegate*<void*, void>)(delegate*<std.du*, void>)&Module1.bfd;
-                case 5: return (delegate*<void*, void>)(delegate*<std.dv*, void>)&Module1.bfe;
-                default: return (delegate*<void*, void>)(delegate*<std.dw*, void>)&Module1.bff;
+                case 0: return (delegate*<void*, void>)(delegate*<std.ETTextVector*, void>)&Module1.DeleteAll;
+                case 1: return (delegate*<void*, void>)(delegate*<std.FixedQuantityVector*, void>)&Module1.DeleteAll;
+                case 2: return (delegate*<void*, void>)(delegate*<std.PluPriceVector*, void>)&Module1.DeleteAll;
+                case 3: return (delegate*<void*, void>)(delegate*<std.DescriptionVector*, void>)&Module1.DeleteAll;
+                case 4: return (delegate*<void*, void>)(delegate*<std.PluDateVector*, void>)&Module1.DeleteAll;
+                case 5: return (delegate*<void*, void>)(delegate*<std.PluLabelFormatIDVector*, void>)&Module1.DeleteAll;
+                default: return (delegate*<void*, void>)(delegate*<std.PluImageVector*, void>)&Module1.DeleteAll;
             }
         }
 
@@ -105,7 +105,7 @@ namespace CardPaymentBusiness.Tests
             {
                 int* slotValue = (int*)Module1.@new(4);
                 *slotValue = elements[i] = (int)Module1.@new(16);
-                Module1.bdy((std.dy*)v, slotValue);
+                Module1.PushBack((std.IntVector*)v, slotValue);
             }
             int storage = v[0];
             Walk(which)(v);
@@ -116,7 +116,7 @@ namespace CardPaymentBusiness.Tests
 
             // An empty vector with storage and a null vector are left alone.
             int* empty = NewVector();
-            Module1.beh((std.dy*)empty, 4);
+            Module1.Reserve((std.IntVector*)empty, 4);
             int[] before = { empty[0], empty[1], empty[2] };
             Walk(which)(empty);
             Assert.Equal(before, new[] { empty[0], empty[1], empty[2] });
@@ -128,13 +128,13 @@ namespace CardPaymentBusiness.Tests
         {
             switch (which)
             {
-                case 0: return (delegate*<void*, void*, void*, void*, void*>)(delegate*<std.di*, CMTObjectETText**, CMTObjectETText**, CMTObjectETText**, CMTObjectETText**>)&Module1.bbz;
-                case 1: return (delegate*<void*, void*, void*, void*, void*>)(delegate*<std.dq*, CMTObjectFixedQuantity**, CMTObjectFixedQuantity**, CMTObjectFixedQuantity**, CMTObjectFixedQuantity**>)&Module1.bfg;
-                case 2: return (delegate*<void*, void*, void*, void*, void*>)(delegate*<std.dr*, sbyte**, sbyte**, sbyte**, sbyte**>)&Module1.bfh;
-                case 3: return (delegate*<void*, void*, void*, void*, void*>)(delegate*<std.ds*, CMTObjectPluPrice**, CMTObjectPluPrice**, CMTObjectPluPrice**, CMTObjectPluPrice**>)&Module1.bfi;
-                case 4: return (delegate*<void*, void*, void*, void*, void*>)(delegate*<std.dt*, CMTObjectDescription**, CMTObjectDescription**, CMTObjectDescription**, CMTObjectDescription**>)&Module1.bfj;
-                case 5: return (delegate*<void*, void*, void*, void*, void*>)(delegate*<std.du*, CMTObjectPluDate**, CMTObjectPluDate**, CMTObjectPluDate**, CMTObjectPluDate**>)&Module1.bfk;
-                default: return (delegate*<void*, void*, void*, void*, void*>)(delegate*<std.dv*, CMTObjectPluLabelFormatID**, CMTObjectPluLabelFormatID**, CMTObjectPluLabelFormatID**, CMTObjectPluLabelFormatID**>)&Module1.bfl;
+                case 0: return (delegate*<void*, void*, void*, void*, void*>)(delegate*<std.ETTextVector*, CMTObjectETText**, CMTObjectETText**, CMTObjectETText**, CMTObjectETText**>)&Module1.MoveRange;
+                case 1: return (delegate*<void*, void*, void*, void*, void*>)(delegate*<std.FixedQuantityVector*, CMTObjectFixedQuantity**, CMTObjectFixedQuantity**, CMTObjectFixedQuantity**, CMTObjectFixedQuantity**>)&Module1.MoveRange;
+                case 2: return (delegate*<void*, void*, void*, void*, void*>)(delegate*<std.StringVector*, sbyte**, sbyte**, sbyte**, sbyte**>)&Module1.MoveRange;
+                case 3: return (delegate*<void*, void*, void*, void*, void*>)(delegate*<std.PluPriceVector*, CMTObjectPluPrice**, CMTObjectPluPrice**, CMTObjectPluPrice**, CMTObjectPluPrice**>)&Module1.MoveRange;
+                case 4: return (delegate*<void*, void*, void*, void*, void*>)(delegate*<std.DescriptionVector*, CMTObjectDescription**, CMTObjectDescription**, CMTObjectDescription**, CMTObjectDescription**>)&Module1.MoveRange;
+                case 5: return (delegate*<void*, void*, void*, void*, void*>)(delegate*<std.PluDateVector*, CMTObjectPluDate**, CMTObjectPluDate**, CMTObjectPluDate**, CMTObjectPluDate**>)&Module1.MoveRange;
+                default: return (delegate*<void*, void*, void*, void*, void*>)(delegate*<std.PluLabelFormatIDVector*, CMTObjectPluLabelFormatID**, CMTObjectPluLabelFormatID**, CMTObjectPluLabelFormatID**, CMTObjectPluLabelFormatID**>)&Module1.MoveRange;
             }
         }
 
@@ -155,36 +155,36 @@ namespace CardPaymentBusiness.Tests
         {
             void*[] blocks = new void*[9];
             for (int i = 0; i < blocks.Length; i++) blocks[i] = Module1.@new(16);
-            Module1.bbx(null, (CMTObjectETText**)blocks[0], 4);
-            Module1.ber(null, (CMTObjectFixedQuantity**)blocks[1], 4);
-            Module1.bes(null, (sbyte**)blocks[2], 4);
-            Module1.bet(null, (CMTObjectPluPrice**)blocks[3], 4);
-            Module1.beu(null, (CMTObjectDescription**)blocks[4], 4);
-            Module1.bev(null, (CMTObjectPluDate**)blocks[5], 4);
-            Module1.bew(null, (CMTObjectPluLabelFormatID**)blocks[6], 4);
-            Module1.bex(null, (CMTObjectPluImage**)blocks[7], 4);
-            Module1.bey(null, (CMTObjectPluTareID**)blocks[8], 4);
+            Module1.Deallocate(null, (CMTObjectETText**)blocks[0], 4);
+            Module1.Deallocate(null, (CMTObjectFixedQuantity**)blocks[1], 4);
+            Module1.Deallocate(null, (sbyte**)blocks[2], 4);
+            Module1.Deallocate(null, (CMTObjectPluPrice**)blocks[3], 4);
+            Module1.Deallocate(null, (CMTObjectDescription**)blocks[4], 4);
+            Module1.Deallocate(null, (CMTObjectPluDate**)blocks[5], 4);
+            Module1.Deallocate(null, (CMTObjectPluLabelFormatID**)blocks[6], 4);
+            Module1.Deallocate(null, (CMTObjectPluImage**)blocks[7], 4);
+            Module1.Deallocate(null, (CMTObjectPluTareID**)blocks[8], 4);
             foreach (void* block in blocks) Assert.False(Module1.IsLive(block));
             void* last = Module1.@new(16);
-            Module1.bez(null, (int*)last, 4);
+            Module1.Deallocate(null, (int*)last, 4);
             Assert.False(Module1.IsLive(last));
         }
 
         [Fact]
         public void Optional_values_set_the_flag_and_read_the_value()
         {
-            ap a = default; aq q = default; ar r = default; aw w = default; cm c = default;
+            OptionalDescriptionType a = default; OptionalUnitOfMeasure q = default; OptionalPluDateType r = default; OptionalImageType w = default; OptionalDouble c = default;
             EDescriptionType d = (EDescriptionType)3; EUnitOfMeasure u = (EUnitOfMeasure)4; EImageType img = (EImageType)5; double x = 2.5;
-            Assert.True(&a == Module1.bdg(&a, &d));
-            Module1.bdh(&q, &u);
-            Module1.bdk(&w, &img);
-            Module1.bdl(&c, &x);
+            Assert.True(&a == Module1.SetValue(&a, &d));
+            Module1.SetValue(&q, &u);
+            Module1.SetValue(&w, &img);
+            Module1.SetValue(&c, &x);
             Assert.Equal((d, (byte)1), (a._Value, a._Present));
             Assert.Equal((img, (byte)1), (w._Value, w._Present));
             Assert.Equal((2.5, (byte)1), (c._Value, c._Present));
-            Assert.Equal(u, Module1.bdi(&q));
+            Assert.Equal(u, Module1.GetValue(&q));
             r._Value = (EPluDateType)6;
-            Assert.Equal((EPluDateType)6, Module1.bdj(&r));
+            Assert.Equal((EPluDateType)6, Module1.GetValue(&r));
             Assert.Equal(0, r._Present);
         }
 
@@ -199,25 +199,25 @@ namespace CardPaymentBusiness.Tests
             Module1.Received.Clear();
             Module1.Answer = false;
             Module1.bbp(&e, s1);
-            Assert.False(Module1.bbr(&e, s1, s2));
-            Module1.bbs(&e, s1);
+            Assert.False(Module1.OnAttribute(&e, s1, s2));
+            Module1.OnMessage(&e, s1);
             Module1.bcg(&f, s1);
             Module1.bch(&f, s1);
-            Assert.False(Module1.bci(&f, s1, s2));
+            Assert.False(Module1.OnNodeValue(&f, s1, s2));
             Module1.Answer = true;
-            Assert.True(Module1.bcj(&f, s1, s2));
-            Module1.bck(&f, s2);
-            Assert.True(Module1.bct(&h, s1, s2));
-            Module1.bcu(&h, s2);
-            Assert.True(Module1.bdd(&i, s1, s2));
-            Module1.bde(&i, s2);
+            Assert.True(Module1.OnAttribute(&f, s1, s2));
+            Module1.OnMessage(&f, s2);
+            Assert.True(Module1.OnAttribute(&h, s1, s2));
+            Module1.OnMessage(&h, s2);
+            Assert.True(Module1.OnAttribute(&i, s1, s2));
+            Module1.OnMessage(&i, s2);
             long pe = (long)&e, pf = (long)&f, ph = (long)&h, pi = (long)&i;
             object[][] expected = {
-                new object[] { "bwm", pe, 0x1000L }, new object[] { "bwn", pe, 0x1000L, 0x2000L }, new object[] { "bwo", pe, 0x1000L },
-                new object[] { "bwl", pf, 0x1000L }, new object[] { "bwm", pf, 0x1000L }, new object[] { "bxc", pf, 0x1000L, 0x2000L },
-                new object[] { "bwn", pf, 0x1000L, 0x2000L }, new object[] { "bwo", pf, 0x2000L },
-                new object[] { "bwn", ph, 0x1000L, 0x2000L }, new object[] { "bwo", ph, 0x2000L },
-                new object[] { "bwn", pi, 0x1000L, 0x2000L }, new object[] { "bwo", pi, 0x2000L } };
+                new object[] { "bwm", pe, 0x1000L }, new object[] { "OnAttribute", pe, 0x1000L, 0x2000L }, new object[] { "OnMessage", pe, 0x1000L },
+                new object[] { "bwl", pf, 0x1000L }, new object[] { "bwm", pf, 0x1000L }, new object[] { "OnNodeValue", pf, 0x1000L, 0x2000L },
+                new object[] { "OnAttribute", pf, 0x1000L, 0x2000L }, new object[] { "OnMessage", pf, 0x2000L },
+                new object[] { "OnAttribute", ph, 0x1000L, 0x2000L }, new object[] { "OnMessage", ph, 0x2000L },
+                new object[] { "OnAttribute", pi, 0x1000L, 0x2000L }, new object[] { "OnMessage", pi, 0x2000L } };
             Assert.Equal(expected, Module1.Received.ToArray());
 
             Module1.Received.Clear();
