@@ -73,7 +73,7 @@ internal partial class Module1
 			{
 				if (!constructed)
 				{
-					delete((void*)element, slot);
+					delete(element, slot);
 				}
 			}
 			((int*)t)[1] += 4;
@@ -108,7 +108,7 @@ internal partial class Module1
 			{
 				if (!constructed)
 				{
-					delete((void*)element, slot);
+					delete(element, slot);
 				}
 			}
 			((int*)t)[1] += 4;
@@ -120,7 +120,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void Deallocate(std.ETTextAllocator* t, CMTObjectETText** _Ptr, uint __unnamed001)
 	{
-		delete((void*)_Ptr);
+		delete(_Ptr);
 	}
 
 	/// <summary>
@@ -129,13 +129,11 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void DeleteAll(std.ETTextVector* vDest)
 	{
-		bool notNull = vDest != null;
-		if (notNull)
+		if (vDest != null)
 		{
 			uint first = (uint)(*(int*)vDest);
 			uint last = (uint)(*(int*)((byte*)vDest + 4));
-			bool notEmpty = first != last;
-			if (notEmpty)
+			if (first != last)
 			{
 				// A byte span over 4-byte slots: first 0x1000 and last 0x100C give 3 elements.
 				uint count = (uint)((int)(last - first) >> 2);
@@ -163,7 +161,7 @@ internal partial class Module1
 		// The shift then multiply keeps whole slots only: a 14-byte span copies 12 bytes, which is
 		// 3 elements.
 		uint num = (uint)((((int)_Last - (int)_First) >> 2) * 4);
-		return (CMTObjectETText**)((byte*)memmove((void*)_Ptr, (void*)_First, num) + (int)num);
+		return (CMTObjectETText**)((byte*)memmove(_Ptr, _First, num) + (int)num);
 	}
 
 	internal unsafe static void bcg(CMTXmlLegacyFixedQuantity* t, sbyte* szElementName)
@@ -333,7 +331,7 @@ internal partial class Module1
 			{
 				if (!constructed)
 				{
-					delete((void*)element, slot);
+					delete(element, slot);
 				}
 			}
 			((int*)t)[1] += 4;
@@ -366,7 +364,7 @@ internal partial class Module1
 			{
 				if (!constructed)
 				{
-					delete((void*)element, slot);
+					delete(element, slot);
 				}
 			}
 			((int*)t)[1] += 4;
@@ -407,7 +405,7 @@ internal partial class Module1
 			{
 				if (!constructed)
 				{
-					delete((void*)element, slot);
+					delete(element, slot);
 				}
 			}
 			((int*)t)[1] += 4;
@@ -440,7 +438,7 @@ internal partial class Module1
 			{
 				if (!constructed)
 				{
-					delete((void*)element, slot);
+					delete(element, slot);
 				}
 			}
 			((int*)t)[1] += 4;
@@ -498,7 +496,7 @@ internal partial class Module1
 			{
 				if (!constructed)
 				{
-					delete((void*)element, slot);
+					delete(element, slot);
 				}
 			}
 			((int*)t)[1] += 4;
@@ -531,7 +529,7 @@ internal partial class Module1
 			{
 				if (!constructed)
 				{
-					delete((void*)element, slot);
+					delete(element, slot);
 				}
 			}
 			((int*)t)[1] += 4;
@@ -572,7 +570,7 @@ internal partial class Module1
 			{
 				if (!constructed)
 				{
-					delete((void*)element, slot);
+					delete(element, slot);
 				}
 			}
 			((int*)t)[1] += 4;
@@ -605,7 +603,7 @@ internal partial class Module1
 			{
 				if (!constructed)
 				{
-					delete((void*)element, slot);
+					delete(element, slot);
 				}
 			}
 			((int*)t)[1] += 4;
@@ -662,7 +660,7 @@ internal partial class Module1
 			{
 				if (!constructed)
 				{
-					delete((void*)element, slot);
+					delete(element, slot);
 				}
 			}
 			((int*)t)[1] += 4;
@@ -695,7 +693,7 @@ internal partial class Module1
 			{
 				if (!constructed)
 				{
-					delete((void*)element, slot);
+					delete(element, slot);
 				}
 			}
 			((int*)t)[1] += 4;
@@ -736,7 +734,7 @@ internal partial class Module1
 			{
 				if (!constructed)
 				{
-					delete((void*)element, slot);
+					delete(element, slot);
 				}
 			}
 			((int*)t)[1] += 4;
@@ -769,7 +767,7 @@ internal partial class Module1
 			{
 				if (!constructed)
 				{
-					delete((void*)element, slot);
+					delete(element, slot);
 				}
 			}
 			((int*)t)[1] += 4;
@@ -810,7 +808,7 @@ internal partial class Module1
 			{
 				if (!constructed)
 				{
-					delete((void*)element, slot);
+					delete(element, slot);
 				}
 			}
 			((int*)t)[1] += 4;
@@ -843,7 +841,7 @@ internal partial class Module1
 			{
 				if (!constructed)
 				{
-					delete((void*)element, slot);
+					delete(element, slot);
 				}
 			}
 			((int*)t)[1] += 4;
@@ -884,7 +882,7 @@ internal partial class Module1
 			{
 				if (!constructed)
 				{
-					delete((void*)element, slot);
+					delete(element, slot);
 				}
 			}
 			((int*)t)[1] += 4;
@@ -917,7 +915,7 @@ internal partial class Module1
 			{
 				if (!constructed)
 				{
-					delete((void*)element, slot);
+					delete(element, slot);
 				}
 			}
 			((int*)t)[1] += 4;
@@ -958,7 +956,7 @@ internal partial class Module1
 			{
 				if (!constructed)
 				{
-					delete((void*)element, slot);
+					delete(element, slot);
 				}
 			}
 			((int*)t)[1] += 4;
@@ -991,7 +989,7 @@ internal partial class Module1
 			{
 				if (!constructed)
 				{
-					delete((void*)element, slot);
+					delete(element, slot);
 				}
 			}
 			((int*)t)[1] += 4;
@@ -1000,47 +998,47 @@ internal partial class Module1
 
 	internal unsafe static void Deallocate(std.FixedQuantityAllocator* t, CMTObjectFixedQuantity** _Ptr, uint __unnamed001)
 	{
-		delete((void*)_Ptr);
+		delete(_Ptr);
 	}
 
 	internal unsafe static void Deallocate(std.StringAllocator* t, sbyte** _Ptr, uint __unnamed001)
 	{
-		delete((void*)_Ptr);
+		delete(_Ptr);
 	}
 
 	internal unsafe static void Deallocate(std.PluPriceAllocator* t, CMTObjectPluPrice** _Ptr, uint __unnamed001)
 	{
-		delete((void*)_Ptr);
+		delete(_Ptr);
 	}
 
 	internal unsafe static void Deallocate(std.DescriptionAllocator* t, CMTObjectDescription** _Ptr, uint __unnamed001)
 	{
-		delete((void*)_Ptr);
+		delete(_Ptr);
 	}
 
 	internal unsafe static void Deallocate(std.PluDateAllocator* t, CMTObjectPluDate** _Ptr, uint __unnamed001)
 	{
-		delete((void*)_Ptr);
+		delete(_Ptr);
 	}
 
 	internal unsafe static void Deallocate(std.PluLabelFormatIDAllocator* t, CMTObjectPluLabelFormatID** _Ptr, uint __unnamed001)
 	{
-		delete((void*)_Ptr);
+		delete(_Ptr);
 	}
 
 	internal unsafe static void Deallocate(std.PluImageAllocator* t, CMTObjectPluImage** _Ptr, uint __unnamed001)
 	{
-		delete((void*)_Ptr);
+		delete(_Ptr);
 	}
 
 	internal unsafe static void Deallocate(std.PluTareIDAllocator* t, CMTObjectPluTareID** _Ptr, uint __unnamed001)
 	{
-		delete((void*)_Ptr);
+		delete(_Ptr);
 	}
 
 	internal unsafe static void Deallocate(std.IntAllocator* t, int* _Ptr, uint __unnamed001)
 	{
-		delete((void*)_Ptr);
+		delete(_Ptr);
 	}
 
 	/// <summary>
@@ -1048,13 +1046,11 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void DeleteAll(std.FixedQuantityVector* vDest)
 	{
-		bool notNull = vDest != null;
-		if (notNull)
+		if (vDest != null)
 		{
 			uint first = (uint)(*(int*)vDest);
 			uint last = (uint)(*(int*)((byte*)vDest + 4));
-			bool notEmpty = first != last;
-			if (notEmpty)
+			if (first != last)
 			{
 				uint count = (uint)((int)(last - first) >> 2);
 				uint index = 0u;
@@ -1075,13 +1071,11 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void DeleteAll(std.PluPriceVector* vDest)
 	{
-		bool notNull = vDest != null;
-		if (notNull)
+		if (vDest != null)
 		{
 			uint first = (uint)(*(int*)vDest);
 			uint last = (uint)(*(int*)((byte*)vDest + 4));
-			bool notEmpty = first != last;
-			if (notEmpty)
+			if (first != last)
 			{
 				uint count = (uint)((int)(last - first) >> 2);
 				uint index = 0u;
@@ -1102,13 +1096,11 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void DeleteAll(std.DescriptionVector* vDest)
 	{
-		bool notNull = vDest != null;
-		if (notNull)
+		if (vDest != null)
 		{
 			uint first = (uint)(*(int*)vDest);
 			uint last = (uint)(*(int*)((byte*)vDest + 4));
-			bool notEmpty = first != last;
-			if (notEmpty)
+			if (first != last)
 			{
 				uint count = (uint)((int)(last - first) >> 2);
 				uint index = 0u;
@@ -1129,13 +1121,11 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void DeleteAll(std.PluDateVector* vDest)
 	{
-		bool notNull = vDest != null;
-		if (notNull)
+		if (vDest != null)
 		{
 			uint first = (uint)(*(int*)vDest);
 			uint last = (uint)(*(int*)((byte*)vDest + 4));
-			bool notEmpty = first != last;
-			if (notEmpty)
+			if (first != last)
 			{
 				uint count = (uint)((int)(last - first) >> 2);
 				uint index = 0u;
@@ -1156,13 +1146,11 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void DeleteAll(std.PluLabelFormatIDVector* vDest)
 	{
-		bool notNull = vDest != null;
-		if (notNull)
+		if (vDest != null)
 		{
 			uint first = (uint)(*(int*)vDest);
 			uint last = (uint)(*(int*)((byte*)vDest + 4));
-			bool notEmpty = first != last;
-			if (notEmpty)
+			if (first != last)
 			{
 				uint count = (uint)((int)(last - first) >> 2);
 				uint index = 0u;
@@ -1183,13 +1171,11 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void DeleteAll(std.PluImageVector* vDest)
 	{
-		bool notNull = vDest != null;
-		if (notNull)
+		if (vDest != null)
 		{
 			uint first = (uint)(*(int*)vDest);
 			uint last = (uint)(*(int*)((byte*)vDest + 4));
-			bool notEmpty = first != last;
-			if (notEmpty)
+			if (first != last)
 			{
 				uint count = (uint)((int)(last - first) >> 2);
 				uint index = 0u;
@@ -1211,36 +1197,36 @@ internal partial class Module1
 	internal unsafe static CMTObjectFixedQuantity** MoveRange(std.FixedQuantityVector* t, CMTObjectFixedQuantity** _First, CMTObjectFixedQuantity** _Last, CMTObjectFixedQuantity** _Ptr)
 	{
 		uint num = (uint)((((int)_Last - (int)_First) >> 2) * 4);
-		return (CMTObjectFixedQuantity**)((byte*)memmove((void*)_Ptr, (void*)_First, num) + (int)num);
+		return (CMTObjectFixedQuantity**)((byte*)memmove(_Ptr, _First, num) + (int)num);
 	}
 
 	internal unsafe static sbyte** MoveRange(std.StringVector* t, sbyte** _First, sbyte** _Last, sbyte** _Ptr)
 	{
 		uint num = (uint)((((int)_Last - (int)_First) >> 2) * 4);
-		return (sbyte**)((byte*)memmove((void*)_Ptr, (void*)_First, num) + (int)num);
+		return (sbyte**)((byte*)memmove(_Ptr, _First, num) + (int)num);
 	}
 
 	internal unsafe static CMTObjectPluPrice** MoveRange(std.PluPriceVector* t, CMTObjectPluPrice** _First, CMTObjectPluPrice** _Last, CMTObjectPluPrice** _Ptr)
 	{
 		uint num = (uint)((((int)_Last - (int)_First) >> 2) * 4);
-		return (CMTObjectPluPrice**)((byte*)memmove((void*)_Ptr, (void*)_First, num) + (int)num);
+		return (CMTObjectPluPrice**)((byte*)memmove(_Ptr, _First, num) + (int)num);
 	}
 
 	internal unsafe static CMTObjectDescription** MoveRange(std.DescriptionVector* t, CMTObjectDescription** _First, CMTObjectDescription** _Last, CMTObjectDescription** _Ptr)
 	{
 		uint num = (uint)((((int)_Last - (int)_First) >> 2) * 4);
-		return (CMTObjectDescription**)((byte*)memmove((void*)_Ptr, (void*)_First, num) + (int)num);
+		return (CMTObjectDescription**)((byte*)memmove(_Ptr, _First, num) + (int)num);
 	}
 
 	internal unsafe static CMTObjectPluDate** MoveRange(std.PluDateVector* t, CMTObjectPluDate** _First, CMTObjectPluDate** _Last, CMTObjectPluDate** _Ptr)
 	{
 		uint num = (uint)((((int)_Last - (int)_First) >> 2) * 4);
-		return (CMTObjectPluDate**)((byte*)memmove((void*)_Ptr, (void*)_First, num) + (int)num);
+		return (CMTObjectPluDate**)((byte*)memmove(_Ptr, _First, num) + (int)num);
 	}
 
 	internal unsafe static CMTObjectPluLabelFormatID** MoveRange(std.PluLabelFormatIDVector* t, CMTObjectPluLabelFormatID** _First, CMTObjectPluLabelFormatID** _Last, CMTObjectPluLabelFormatID** _Ptr)
 	{
 		uint num = (uint)((((int)_Last - (int)_First) >> 2) * 4);
-		return (CMTObjectPluLabelFormatID**)((byte*)memmove((void*)_Ptr, (void*)_First, num) + (int)num);
+		return (CMTObjectPluLabelFormatID**)((byte*)memmove(_Ptr, _First, num) + (int)num);
 	}
 }
