@@ -26,7 +26,7 @@ namespace CardPaymentBusiness
             // method returns 9 with CheckVipValid's message in strMes.
             if (vipbll.CheckVipValid(vipinfo, ref strMes))
             {
-                if (!isrevers && vipinfo.pass.ToString() != apiIn.CardPassWord)
+                if (!isrevers && vipinfo.pass != apiIn.CardPassWord)
                 {
                     strMes = "储值卡密码不正确";
                     return 10;
@@ -38,7 +38,7 @@ namespace CardPaymentBusiness
                 }
                 // card_status must be exactly "0" after trimming; any other status, including
                 // blank, is rejected.
-                if (vipinfo.card_status.ToString().Trim() != "0")
+                if (vipinfo.card_status.Trim() != "0")
                 {
                     strMes = "会员卡卡状态不正常";
                     return 9;
@@ -74,7 +74,7 @@ namespace CardPaymentBusiness
                         return 20;
                     }
                 }
-                t_rm_vip_info sqlcont = null;
+                t_rm_vip_info vipSaleFace = null;
                 string saveFlowno = string.Empty;
                 string tradeno = string.Empty;
                 // The flow number ties the ledger row to this scale, sale date and sale number, so
@@ -82,14 +82,14 @@ namespace CardPaymentBusiness
                 saveFlowno = GetFlowNo(apiIn);
 
                 //生成卡号台账
-                bool yes = false;
+                bool updated = false;
                 try
                 {
-                    // sqlcont is always null here. "1001" is the record type passed to
+                    // vipSaleFace is always null here. "1001" is the operator id passed to
                     // SavCardPlusAmt. On failure tradeno is appended to the message.
-                    yes = vipbll.SavCardPlusAmt(apiIn.BranchNO, "1001", saveFlowno, apiIn.PayAmt,
-                        vipinfo, sqlcont, out tradeno);
-                    if (!yes)
+                    updated = vipbll.SavCardPlusAmt(apiIn.BranchNO, "1001", saveFlowno, apiIn.PayAmt,
+                        vipinfo, vipSaleFace, out tradeno);
+                    if (!updated)
                     {
                         strMes = "储值卡更新信息出错！" + tradeno;
                         return 21;
@@ -201,7 +201,7 @@ namespace CardPaymentBusiness
                     strMes = "会员卡非储值卡";
                     return 11;
                 }
-                if (vipinfo.card_status.ToString().Trim() != "0")
+                if (vipinfo.card_status.Trim() != "0")
                 {
                     strMes = "会员卡卡状态不正常";
                     return 9;
@@ -219,7 +219,7 @@ namespace CardPaymentBusiness
                 }
                 string saveFlowno = string.Empty;
                 string tradeno = string.Empty;
-                bool yes = false;
+                bool updated = false;
                 saveFlowno = GetFlowNo(apiIn);
 
                 //生成卡号台账
@@ -236,8 +236,8 @@ namespace CardPaymentBusiness
 
                 try
                 {
-                    yes = vipbll.UpdateResidualAmt(vipinfo.card_id, vipinfo, saveFlowno, new_residual_amt, old_residual_amt, out tradeno);
-                    if (!yes)
+                    updated = vipbll.UpdateResidualAmt(vipinfo.card_id, vipinfo, saveFlowno, new_residual_amt, old_residual_amt, out tradeno);
+                    if (!updated)
                     {
                         strMes = "更新储值卡余额失败";
                         return 23;
@@ -276,13 +276,13 @@ namespace CardPaymentBusiness
         /// </summary>
         public Dictionary<string, string> GetSysParameters(string branchNo)
         {
-            PayDal PayDal = new PayDal();
+            PayDal payDal = new PayDal();
             Dictionary<string, string> dicPara = new Dictionary<string, string>();
             string strPara = string.Empty;
             string strKey = string.Empty;
             try
             {
-                DataTable dtPara = PayDal.GetSystemData(branchNo);
+                DataTable dtPara = payDal.GetSystemData(branchNo);
                 foreach (DataRow row in dtPara.Rows)
                 {
                     strKey = SIString.TryStr(row["sys_var_id"]).ToUpper();

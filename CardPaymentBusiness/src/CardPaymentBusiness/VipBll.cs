@@ -13,9 +13,8 @@ namespace CardPaymentBusiness
 
         public t_rm_vip_info GetVipInfoInBranch(string cardId, string branchNo)
         {
-            DataTable dt = null;
             t_rm_vip_info vipInfo = null;
-            dt = vipDal.GetVipCardIDInBranch(cardId, branchNo);
+            DataTable dt = vipDal.GetVipCardIDInBranch(cardId, branchNo);
             if (dt != null && dt.Rows.Count > 0)
             {
                 DataRow drVip = dt.Rows[0];
@@ -98,8 +97,7 @@ namespace CardPaymentBusiness
                 retMsg = string.Format("卡[{0}]的使用次数已超过！", vipInfo.card_no);
                 return false;
             }
-            DateTime vip_end_date = vipInfo.vip_end_date;
-            if (string.Compare(vip_end_date.ToString("yyyy-MM-dd"), DateTime.Now.ToString("yyyy-MM-dd")) < 0)
+            if (string.Compare(vipInfo.vip_end_date.ToString("yyyy-MM-dd"), DateTime.Now.ToString("yyyy-MM-dd")) < 0)
             {
                 retMsg = string.Format("卡[{0}]会员卡有效期已过！", vipInfo.card_no);
                 return false;
@@ -136,12 +134,7 @@ namespace CardPaymentBusiness
         /// </summary>
         public bool UpdateResidualAmt(string cardNo, t_rm_vip_info model, string flow_no, decimal favAmt, string OldResAmt, out string errMsg)
         {
-            string msg = "";
-            bool bl = false;
-            bl = vipDal.UpdateResidualAmt(cardNo, model, flow_no, favAmt, OldResAmt, out msg);
-
-            errMsg = msg;
-            return bl;
+            return vipDal.UpdateResidualAmt(cardNo, model, flow_no, favAmt, OldResAmt, out errMsg);
         }
 
         /// <summary>

@@ -146,8 +146,7 @@ namespace CardPaymentBusiness
             {
                 rd = rd + ran.Next(9);
             }
-            string REF_NO = idx + bn + fn + rd;
-            return REF_NO;
+            return idx + bn + fn + rd;
         }
         /// <summary>
         /// 创建交易
@@ -155,8 +154,7 @@ namespace CardPaymentBusiness
         public string CreateTrans(QuariRel.WxPayInfo payinfo)
         {
             string json = Newtonsoft.Json.JsonConvert.SerializeObject(payinfo);
-            string req = GParam.wx_serverip;
-            string url = "http://" + req + ":18916/wxpay/micropay";
+            string url = "http://" + GParam.wx_serverip + ":18916/wxpay/micropay";
 
             WriteWXPayExLog("创建交易，通讯开始");
             strCTRst = MU.HttpReq(url, json);
@@ -280,8 +278,8 @@ namespace CardPaymentBusiness
             WriteWXPayExLog("TransQuery - out trade no:" + (payinfo.out_trade_no ?? "")
                                                 + "  flow_no:" + (payinfo.flow_no ?? ""));
 
-            QuariRel.WxPayInfo _copyPay = MakeModel(payinfo);
-            QuariRel.WxPayReturnInfo retinfo = QueryCore(_copyPay);
+            QuariRel.WxPayInfo copyPay = MakeModel(payinfo);
+            QuariRel.WxPayReturnInfo retinfo = QueryCore(copyPay);
             if (retinfo != null)
             {
                 if (!string.IsNullOrEmpty(retinfo.return_code) && retinfo.return_code.Trim().ToUpper() == "SUCCESS")
@@ -364,9 +362,8 @@ namespace CardPaymentBusiness
         public QuariRel.WxPayReturnInfo QueryCore(QuariRel.WxPayInfo copyPay)
         {
             string json = Newtonsoft.Json.JsonConvert.SerializeObject(copyPay);
-            string req = GParam.wx_serverip;
             QueryRst = string.Empty;
-            string url = "http://" + req + ":18916/wxpay/orderquery";
+            string url = "http://" + GParam.wx_serverip + ":18916/wxpay/orderquery";
 
             WriteWXPayExLog("发送查询请求");
 
@@ -413,8 +410,7 @@ namespace CardPaymentBusiness
         private void CreateRefund(QuariRel.WxPayInfo _copypay)
         {
             string json = Newtonsoft.Json.JsonConvert.SerializeObject(_copypay);
-            string req = GParam.wx_serverip;
-            string url = "http://" + req + ":18916/wxpay/refund";
+            string url = "http://" + GParam.wx_serverip + ":18916/wxpay/refund";
 
             WriteWXPayExLog("退款开始");
             DateTime dtA = System.DateTime.Now;
